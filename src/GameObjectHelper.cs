@@ -79,7 +79,7 @@ public static class GameObjectHelper
         return ((int)mask & (1 << go.layer)) != 0;
     }
 
-    public static RectTransform rectTransform(this Transform t)
+    public static RectTransform rectTransform(this Component t)
     {
         return t.GetComponent<RectTransform>();
     }
@@ -162,7 +162,7 @@ public static class GameObjectHelper
         return c.transform.InverseTransformDirection(v);
     }
 
-    public static void Activate(this Component c, bool value)
+    public static void Activate(this Component c, bool value = true)
     {
         // This skips SetActive when the state already matches.
         if (c.gameObject.activeSelf != value)
@@ -173,5 +173,11 @@ public static class GameObjectHelper
     {
         if (go.activeSelf != value)
             go.SetActive(value);
+    }
+
+    public static Vector3 YZero(this Vector3 v)
+    {
+        v.y = 0f;
+        return v;
     }
 }

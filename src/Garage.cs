@@ -493,7 +493,7 @@ public class Garage : MonoBehaviour
             {
                 rewardedVideoGiftCarSetting = GameSettings.GetNextLockCarSettings(false, true, currCredits);
             }
-            else if (gameMode == AppConst.GameMode.Civil)
+            else if (gameMode == AppConst.GameMode.Thief)
             {
                 rewardedVideoGiftCarSetting = GameSettings.GetNextLockCarSettings(true, false, currCredits);
             }
@@ -513,7 +513,7 @@ public class Garage : MonoBehaviour
             {
                 shareGiftCarSetting = GameSettings.GetNextLockCarSettings(false, true, currCredits, 0, GameSettings.ForcedUnlockMode.ShareLink);
             }
-            else if (gameMode == AppConst.GameMode.Civil)
+            else if (gameMode == AppConst.GameMode.Thief)
             {
                 shareGiftCarSetting = GameSettings.GetNextLockCarSettings(true, false, currCredits, 0, GameSettings.ForcedUnlockMode.ShareLink);
             }

@@ -1,0 +1,103 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The options panel: its toggles show and save PlayerPrefsObject's graphics (effects), fog,
+/// shadows, map and gauge flags; fog and shadows take effect at once through AppSettingsHelper.
+/// The steering dropdown and unit toggles have their own components (SteeringModeUI, UnitUI).
+/// </summary>
+public class OptionsPanel : MonoBehaviour {
+    public Toggle graphicsQualityToggle;
+    public Text graphicsQualityTooltipText;
+    public string highQualityLabel = "High quality";
+    public string lowQualityLabel = "Low quality";
+    public Toggle fogToggle;
+    public Toggle shadowsToggle;
+    public Toggle mapToggle;
+    public Toggle gaugeToggle;
+
+    private bool listening;
+    private bool refreshing;
+
+    void Awake() {
+        this.Listen();
+    }
+
+    void OnEnable() {
+        this.Refresh();
+    }
+
+    public void Show() {
+        GameObjectHelper.Activate(this, true);
+        this.Refresh();
+    }
+
+    public void Close() {
+        GameObjectHelper.Activate(this, false);
+    }
+
+    /// <summary>
+    /// The tooltip of the graphics toggle names the current choice.
+    /// </summary>
+    public void UpdateGraphicsQualityToggleTooltip() {
+        if (this.graphicsQualityTooltipText != null) {
+            this.graphicsQualityTooltipText.text = PlayerPrefsObject.enableFX() ? this.highQualityLabel : this.lowQualityLabel;
+        }
+    }
+
+    #region Toggles
+    public void OnGraphicsQualityToggle(bool isOn) {
+        if (this.refreshing) return;
+        PlayerPrefsObject.enableFX(isOn);
+        this.UpdateGraphicsQualityToggleTooltip();
+    }
+
+    public void OnFogToggle(bool isOn) {
+        if (this.refreshing) return;
+        PlayerPrefsObject.enableFog(isOn);
+        AppSettingsHelper.fog = isOn;
+    }
+
+    public void OnShadowsToggle(bool isOn) {
+        if (this.refreshing) return;
+        PlayerPrefsObject.enableShadows(isOn);
+        AppSettingsHelper.SetShadows(isOn);
+    }
+
+    public void OnMapToggle(bool isOn) {
+        if (this.refreshing) return;
+        PlayerPrefsObject.enableMap(isOn);
+    }
+
+    public void OnGaugeToggle(bool isOn) {
+        if (this.refreshing) return;
+        PlayerPrefsObject.enableGauge(isOn);
+    }
+    #endregion
+
+    private void Listen() {
+        if (this.listening) {
+            return;
+        }
+        this.listening = true;
+        if (this.graphicsQualityToggle != null) this.graphicsQualityToggle.onValueChanged.AddListener(this.OnGraphicsQualityToggle);
+        if (this.fogToggle != null) this.fogToggle.onValueChanged.AddListener(this.OnFogToggle);
+        if (this.shadowsToggle != null) this.shadowsToggle.onValueChanged.AddListener(this.OnShadowsToggle);
+        if (this.mapToggle != null) this.mapToggle.onValueChanged.AddListener(this.OnMapToggle);
+        if (this.gaugeToggle != null) this.gaugeToggle.onValueChanged.AddListener(this.OnGaugeToggle);
+    }
+
+    /// <summary>
+    /// Puts the saved values on the toggles without saving them again.
+    /// </summary>
+    private void Refresh() {
+        this.refreshing = true;
+        if (this.graphicsQualityToggle != null) this.graphicsQualityToggle.isOn = PlayerPrefsObject.enableFX();
+        if (this.fogToggle != null) this.fogToggle.isOn = PlayerPrefsObject.enableFog();
+        if (this.shadowsToggle != null) this.shadowsToggle.isOn = PlayerPrefsObject.enableShadows();
+        if (this.mapToggle != null) this.mapToggle.isOn = PlayerPrefsObject.enableMap();
+        if (this.gaugeToggle != null) this.gaugeToggle.isOn = PlayerPrefsObject.enableGauge();
+        this.refreshing = false;
+        this.UpdateGraphicsQualityToggleTooltip();
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The thief's stamina as a bar: value 0..1 is the fill of its image.
+/// </summary>
+public class StaminiaBar : MonoBehaviour {
+    public Image fillImage;
+
+    private float _value = 1f;
+
+    public float value {
+        get { return this._value; }
+        set {
+            this._value = Mathf.Clamp01(value);
+            if (this.fillImage != null) {
+                this.fillImage.fillAmount = this._value;
+            }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for UnityEngine's LayerMask (engine stand-in; no real engine here), with the project's layer table.
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        static readonly string[] names = new string[32];
+        static LayerMask()
+        {
+            names[0] = "Default"; names[1] = "TransparentFX"; names[2] = "Ignore Raycast"; names[4] = "Water";
+            names[5] = "UI"; names[8] = "Vehicle"; names[9] = "Building"; names[10] = "Ground";
+        }
+
+        int m_Mask;
+        public int value { get { return m_Mask; } set { m_Mask = value; } }
+        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
+        public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
+
+        public static int NameToLayer(string layerName)
+        {
+            for (int i = 0; i < 32; i++) if (names[i] != null && names[i] == layerName) return i;
+            return -1;
+        }
+        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? names[layer] ?? "" : ""; }
+        public static int GetMask(params string[] layerNames)
+        {
+            int mask = 0;
+            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
+            return mask;
+        }
+    }
+}
