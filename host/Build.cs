@@ -55,17 +55,23 @@ namespace Host
             return go.GetComponent<RectTransform>();
         }
 
+        /// <summary>Blank art: the placeholder sprite of every Image.</summary>
+        public static Sprite BlankSprite(string name)
+        {
+            return Sprite.Create(name);
+        }
+
         /// <summary>A panel: a UI object with a blank Image.</summary>
         public static RectTransform Panel(string name, Transform parent, bool active = true)
         {
             RectTransform rt = Ui(name, parent, active);
-            rt.gameObject.AddComponent<Image>();
+            rt.gameObject.AddComponent<Image>().sprite = BlankSprite(name + "Sprite");
             return rt;
         }
 
         public static Image Image(string name, Transform parent)
         {
-            return Ui(name, parent).gameObject.AddComponent<Image>();
+            return Panel(name, parent).GetComponent<Image>();
         }
 
         public static Text Text(string name, Transform parent, string text)

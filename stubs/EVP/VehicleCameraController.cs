@@ -9,9 +9,7 @@ namespace EVP
 
         public Mode mode = Mode.SmoothFollow;
         public Transform target;
-        public float distance = 8f;
-        public float height = 3f;
-        public float followSpeed = 5f;
+        public float distance = 8f, height = 3f, followSpeed = 5f;
 
         void LateUpdate()
         {
@@ -26,12 +24,7 @@ namespace EVP
 
         void Desired(out Vector3 pos, out Quaternion rot)
         {
-            if (mode == Mode.AttachTo)
-            {
-                pos = target.position + target.up * 1.2f;
-                rot = target.rotation;
-                return;
-            }
+            if (mode == Mode.AttachTo) { pos = target.position + target.up * 1.2f; rot = target.rotation; return; }
             Vector3 back = target.forward;
             back.y = 0;
             back = back.sqrMagnitude > 0 ? back.normalized : Vector3.forward;
@@ -39,21 +32,16 @@ namespace EVP
             rot = Quaternion.LookRotation(target.position + Vector3.up - pos, Vector3.up);
         }
 
-        /// <summary>Snaps the camera to its place behind the target.</summary>
+        // Snaps the camera to its place behind the target.
         public void ResetCamera()
         {
             if (target == null) return;
             Vector3 pos; Quaternion rot;
             Desired(out pos, out rot);
             transform.position = pos;
-            if (mode == Mode.LookAt) transform.LookAt(target.position + Vector3.up);
-            else transform.rotation = rot;
+            if (mode == Mode.LookAt) transform.LookAt(target.position + Vector3.up); else transform.rotation = rot;
         }
 
-        public void NextCameraMode()
-        {
-            mode = mode == Mode.Free ? Mode.AttachTo : mode + 1;
-            ResetCamera();
-        }
+        public void NextCameraMode() { mode = mode == Mode.Free ? Mode.AttachTo : mode + 1; ResetCamera(); }
     }
 }

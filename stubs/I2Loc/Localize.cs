@@ -1,17 +1,5 @@
-// Stand-in for I2 Localization's Localize component (library stand-in; only its TermModification enum is used).
-using UnityEngine;
-
+// Stand-in for I2 Localization's Localize component (only its TermModification enum is used).
 namespace I2.Loc
 {
-    public class Localize : MonoBehaviour
-    {
-        public enum TermModification
-        {
-            DontModify,
-            ToUpper,
-            ToLower,
-            ToUpperFirst,
-            ToTitle,
-        }
-    }
+    public class Localize : UnityEngine.MonoBehaviour { public enum TermModification { DontModify, ToUpper, ToLower, ToUpperFirst, ToTitle } }
 }

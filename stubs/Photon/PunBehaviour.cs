@@ -4,34 +4,20 @@ namespace Photon
     public class MonoBehaviour : UnityEngine.MonoBehaviour
     {
         PhotonView pvCache;
-
-        public PhotonView photonView
-        {
-            get { if (pvCache == null) pvCache = PhotonView.Get(this); return pvCache; }
-        }
+        public PhotonView photonView { get { if (pvCache == null) pvCache = PhotonView.Get(this); return pvCache; } }
     }
 
-    /// <summary>PUN's callbacks as empty virtual methods; PhotonNetwork sends them by name.</summary>
+    // PUN's callbacks; PhotonNetwork sends them by name.
     public class PunBehaviour : MonoBehaviour
     {
-        public virtual void OnConnectedToPhoton() { }
         public virtual void OnConnectedToMaster() { }
         public virtual void OnJoinedLobby() { }
-        public virtual void OnLeftLobby() { }
         public virtual void OnFailedToConnectToPhoton(DisconnectCause cause) { }
-        public virtual void OnConnectionFail(DisconnectCause cause) { }
         public virtual void OnDisconnectedFromPhoton() { }
-        public virtual void OnCreatedRoom() { }
         public virtual void OnJoinedRoom() { }
         public virtual void OnLeftRoom() { }
         public virtual void OnPhotonCreateRoomFailed(object[] codeAndMsg) { }
-        public virtual void OnPhotonJoinRoomFailed(object[] codeAndMsg) { }
         public virtual void OnPhotonRandomJoinFailed(object[] codeAndMsg) { }
-        public virtual void OnPhotonPlayerConnected(PhotonPlayer newPlayer) { }
-        public virtual void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer) { }
-        public virtual void OnMasterClientSwitched(PhotonPlayer newMasterClient) { }
-        public virtual void OnReceivedRoomListUpdate() { }
-        public virtual void OnPhotonMaxCccuReached() { }
         public virtual void OnPhotonInstantiate(PhotonMessageInfo info) { }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for Photon PUN classic's SupportLogging utility: logs the connection state on PUN's callbacks.
 using UnityEngine;
 
-public class SupportLogging : UnityEngine.MonoBehaviour
+public class SupportLogging : MonoBehaviour
 {
     public bool LogTrafficStats;
 
@@ -11,11 +11,11 @@ public class SupportLogging : UnityEngine.MonoBehaviour
             + (PhotonNetwork.room != null ? " " + PhotonNetwork.room : "") + (LogTrafficStats ? " Traffic: none (offline)." : ""));
     }
 
-    public void OnConnectedToPhoton() { Log("OnConnectedToPhoton() AppVersion: " + PhotonNetwork.gameVersion + "."); }
-    public void OnFailedToConnectToPhoton(DisconnectCause cause) { Log("OnFailedToConnectToPhoton(" + cause + ")."); }
-    public void OnJoinedLobby() { Log("OnJoinedLobby()."); }
-    public void OnJoinedRoom() { Log("OnJoinedRoom() players: " + PhotonNetwork.playerList.Length + "."); }
-    public void OnCreatedRoom() { Log("OnCreatedRoom()."); }
-    public void OnLeftRoom() { Log("OnLeftRoom()."); }
-    public void OnDisconnectedFromPhoton() { Log("OnDisconnectedFromPhoton()."); }
+    void OnConnectedToPhoton() { Log("OnConnectedToPhoton() AppVersion: " + PhotonNetwork.gameVersion); }
+    void OnFailedToConnectToPhoton(DisconnectCause cause) { Log("OnFailedToConnectToPhoton(" + cause + ")"); }
+    void OnJoinedLobby() { Log("OnJoinedLobby()"); }
+    void OnJoinedRoom() { Log("OnJoinedRoom()"); }
+    void OnCreatedRoom() { Log("OnCreatedRoom()"); }
+    void OnLeftRoom() { Log("OnLeftRoom()"); }
+    void OnDisconnectedFromPhoton() { Log("OnDisconnectedFromPhoton()"); }
 }

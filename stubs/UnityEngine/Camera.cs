@@ -1,72 +1,62 @@
-// Stand-in for UnityEngine's Camera (engine stand-in; no real engine here): perspective math only, nothing drawn.
+// Stand-in for UnityEngine's Camera, Screen and GeometryUtility (engine stand-in; no real engine here):
+// a 1280x720 screen, perspective math only, nothing drawn.
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class Screen
 {
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public static int width => 1280;
+    public static int height => 720;
+}
 
-    public sealed class Camera : Behaviour
+public sealed class Camera : Behaviour
+{
+    static readonly List<Camera> live = new List<Camera>();
+    public float fieldOfView { get; set; } = 60f;
+    public float nearClipPlane { get; set; } = 0.3f;
+    public float farClipPlane { get; set; } = 1000f;
+    public float aspect => (float)Screen.width / Screen.height;
+    internal override void OnLive(bool on) { if (on) live.Add(this); else live.Remove(this); }
+    public static Camera main => live.Find(c => c.enabled && !c.destroyed && c.gameObject.tag == "MainCamera");
+    internal float TanHalf => (float)Math.Tan(fieldOfView * Math.PI / 360.0);
+
+    public Ray ScreenPointToRay(Vector3 pos)
     {
-        internal static readonly List<Camera> live = new List<Camera>();
-        float? _aspect;
+        Transform t = transform;
+        float th = TanHalf;
+        Vector3 d = new Vector3((2f * pos.x / Screen.width - 1f) * th * aspect, (2f * pos.y / Screen.height - 1f) * th, 1f);
+        return new Ray(t.position + t.rotation * (d * nearClipPlane), (t.rotation * d).normalized);
+    }
+    public Vector3 WorldToScreenPoint(Vector3 position)
+    {
+        Transform t = transform;
+        Vector3 l = Quaternion.Inverse(t.rotation) * (position - t.position);
+        float z = Math.Abs(l.z) < 1e-6f ? 1e-6f : l.z, th = TanHalf;
+        return new Vector3((l.x / (z * th * aspect) + 1f) / 2f * Screen.width, (l.y / (z * th) + 1f) / 2f * Screen.height, l.z);
+    }
+}
 
-        public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; }
-        public float aspect { get { return _aspect ?? (float)Screen.width / Screen.height; } set { _aspect = value; } }
-        public void ResetAspect() { _aspect = null; }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
-        public Rect pixelRect { get { return new Rect(0f, 0f, Screen.width, Screen.height); } }
-
-        internal override void OnLive(bool on) { if (on) live.Add(this); else live.Remove(this); }
-
-        public static Camera main
+public sealed class GeometryUtility
+{
+    // Planes with inward normals, in Unity's order: left, right, bottom, top, near, far.
+    public static Plane[] CalculateFrustumPlanes(Camera camera)
+    {
+        Transform t = camera.transform;
+        Vector3 p = t.position, f = t.forward, r = t.right, u = t.up;
+        float th = camera.TanHalf, tw = th * camera.aspect;
+        return new[] { new Plane((r + f * tw).normalized, p), new Plane((f * tw - r).normalized, p), new Plane((u + f * th).normalized, p),
+            new Plane((f * th - u).normalized, p), new Plane(f, p + f * camera.nearClipPlane), new Plane(Vector3.zero - f, p + f * camera.farClipPlane) };
+    }
+    public static bool TestPlanesAABB(Plane[] planes, Bounds bounds)
+    {
+        Vector3 c = bounds.center, e = bounds.extents;
+        foreach (Plane pl in planes)
         {
-            get
-            {
-                foreach (Camera c in live) if (c.enabled && !c.destroyed && c.gameObject.tag == "MainCamera") return c;
-                return null;
-            }
+            Vector3 n = pl.normal;
+            if (Vector3.Dot(n, c) + pl.distance + e.x * Math.Abs(n.x) + e.y * Math.Abs(n.y) + e.z * Math.Abs(n.z) < 0f) return false;
         }
-        public static Camera current { get { return main; } }
-        public static Camera[] allCameras { get { return live.ToArray(); } }
-        public static int allCamerasCount { get { return live.Count; } }
-
-        float TanHalf { get { return (float)Math.Tan(fieldOfView * Math.PI / 360.0); } }
-
-        // Camera-space direction (+z forward) through a viewport point (0..1).
-        Vector3 ViewDir(float vx, float vy)
-        {
-            float th = TanHalf;
-            return new Vector3((2f * vx - 1f) * th * aspect, (2f * vy - 1f) * th, 1f);
-        }
-        public Ray ViewportPointToRay(Vector3 pos)
-        {
-            Transform t = transform;
-            Vector3 d = ViewDir(pos.x, pos.y);
-            return new Ray(t.position + t.rotation * (d * nearClipPlane), (t.rotation * d).normalized);
-        }
-        public Ray ScreenPointToRay(Vector3 pos) { return ViewportPointToRay(new Vector3(pos.x / Screen.width, pos.y / Screen.height, pos.z)); }
-
-        public Vector3 WorldToViewportPoint(Vector3 position)
-        {
-            Transform t = transform;
-            Vector3 l = Quaternion.Inverse(t.rotation) * (position - t.position);
-            float z = Math.Abs(l.z) < 1e-6f ? 1e-6f : l.z;
-            float th = TanHalf;
-            return new Vector3((l.x / (z * th * aspect) + 1f) / 2f, (l.y / (z * th) + 1f) / 2f, l.z);
-        }
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 v = WorldToViewportPoint(position);
-            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-        }
-        public void Render() { }
+        return true;
     }
 }

@@ -1,190 +1,143 @@
-// Stand-in for UnityEngine's Transform (engine stand-in; no real engine here).
-using System.Collections;
+// Stand-in for UnityEngine's Transform and RectTransform (engine stand-in; no real engine here).
+using System;
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Transform : Component
 {
-    public enum Space { World = 0, Self = 1 }
+    internal Vector3 _localPosition = Vector3.zero, _localScale = Vector3.one;
+    internal Quaternion _localRotation = Quaternion.identity;
+    internal Transform _parent;
+    internal readonly List<Transform> children = new List<Transform>();
 
-    public class Transform : Component, IEnumerable
+    public Transform parent { get => _parent; set => SetParent(value, true); }
+    public Transform root => _parent == null ? this : _parent.root;
+    public int childCount => children.Count;
+    public Transform GetChild(int index) => children[index];
+
+    public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
+    public Quaternion localRotation { get => _localRotation; set => _localRotation = value; }
+    public Vector3 localScale { get => _localScale; set => _localScale = value; }
+    public Vector3 position
     {
-        internal Vector3 _localPosition = Vector3.zero;
-        internal Quaternion _localRotation = Quaternion.identity;
-        internal Vector3 _localScale = Vector3.one;
-        internal Transform _parent;
-        internal readonly List<Transform> children = new List<Transform>();
-        public bool hasChanged { get; set; }
+        get => _parent == null ? _localPosition : _parent.TransformPoint(_localPosition);
+        set => _localPosition = _parent == null ? value : _parent.InverseTransformPoint(value);
+    }
+    public Quaternion rotation
+    {
+        get => _parent == null ? _localRotation : _parent.rotation * _localRotation;
+        set => _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
+    }
+    public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+    public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
+    public Vector3 forward => rotation * Vector3.forward;
+    public Vector3 right => rotation * Vector3.right;
+    public Vector3 up => rotation * Vector3.up;
 
-        public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-        public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+    static float Inv(float f) => f == 0f ? 0f : 1f / f;
+    static Vector3 Div(Vector3 v, Vector3 s) => new Vector3(v.x * Inv(s.x), v.y * Inv(s.y), v.z * Inv(s.z));
+    public Vector3 TransformPoint(Vector3 p)
+    {
+        Vector3 v = _localRotation * Vector3.Scale(_localScale, p) + _localPosition;
+        return _parent == null ? v : _parent.TransformPoint(v);
+    }
+    public Vector3 InverseTransformPoint(Vector3 p)
+    {
+        Vector3 v = _parent == null ? p : _parent.InverseTransformPoint(p);
+        return Div(Quaternion.Inverse(_localRotation) * (v - _localPosition), _localScale);
+    }
+    public Vector3 TransformDirection(Vector3 d) => rotation * d;
+    public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-        public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; hasChanged = true; } }
-        public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; hasChanged = true; } }
-        public Vector3 localScale { get { return _localScale; } set { _localScale = value; hasChanged = true; } }
-        public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+    public void Rotate(Vector3 eulers) => _localRotation = _localRotation * Quaternion.Euler(eulers);
+    public void LookAt(Transform target) => LookAt(target.position);
+    public void LookAt(Vector3 worldPosition, Vector3? worldUp = null)
+    {
+        Vector3 d = worldPosition - position;
+        if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp ?? Vector3.up);
+    }
 
-        public Vector3 position
-        {
-            get { return _parent == null ? _localPosition : _parent.TransformPoint(_localPosition); }
-            set { localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
-        }
-        public Quaternion rotation
-        {
-            get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
-            set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
-        }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 lossyScale { get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); } }
+    public void SetParent(Transform p, bool worldPositionStays = true)
+    {
+        if (p == _parent) return;
+        for (Transform t = p; t != null; t = t._parent) if (t == this) { Debug.LogError("Can't parent a transform to its own child."); return; }
+        Vector3 pos = position, scale = lossyScale; Quaternion rot = rotation;
+        SceneData scene = gameObject.RootData();
+        Detach();
+        _parent = p;
+        if (p != null) p.children.Add(this);
+        else SceneData.AddRoot(scene, gameObject);
+        if (worldPositionStays) { position = pos; rotation = rot; _localScale = Div(scale, p == null ? Vector3.one : p.lossyScale); }
+        Lifecycle.RefreshTree(gameObject);
+    }
+    // Removes this transform from its parent's children (or its scene's roots).
+    internal void Detach()
+    {
+        if (_parent != null) { _parent.children.Remove(this); _parent = null; }
+        else gameObject.sceneData?.roots.Remove(gameObject);
+        gameObject.sceneData = null;
+    }
+    public void SetSiblingIndex(int index)
+    {
+        if (_parent != null) Move(_parent.children, this, index);
+        else if (gameObject.sceneData != null) Move(gameObject.sceneData.roots, gameObject, index);
+    }
+    static void Move<T>(List<T> list, T item, int index) { list.Remove(item); list.Insert(Math.Max(0, Math.Min(index, list.Count)), item); }
+    public void SetAsFirstSibling() => SetSiblingIndex(0);
+    public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+    public Transform Find(string n)
+    {
+        Transform t = this;
+        foreach (string part in n.Split('/'))
+            if ((t = t.children.Find(c => c.name == part)) == null) return null;
+        return t;
+    }
 
-        public Matrix4x4 localToWorldMatrix
-        {
-            get
-            {
-                Matrix4x4 local = Matrix4x4.TRS(_localPosition, _localRotation, _localScale);
-                return _parent == null ? local : _parent.localToWorldMatrix * local;
-            }
-        }
-        static float Inv(float f) { return f == 0f ? 0f : 1f / f; }
+    // Swaps this transform for another (AddComponent<RectTransform> on a plain GameObject).
+    internal void ReplaceWith(Transform t)
+    {
+        GameObject go = gameObject;
+        t._localPosition = _localPosition; t._localRotation = _localRotation; t._localScale = _localScale;
+        t._parent = _parent;
+        if (_parent != null) _parent.children[_parent.children.IndexOf(this)] = t;
+        foreach (Transform c in children) { c._parent = t; t.children.Add(c); }
+        children.Clear();
+        t._gameObject = go;
+        go.components[go.components.IndexOf(this)] = t;
+        Engine.allComponents[Engine.allComponents.IndexOf(this)] = t;
+        go._transform = t;
+        destroyed = true;
+    }
+}
 
-        public Vector3 TransformPoint(Vector3 p)
-        {
-            Vector3 v = _localRotation * Vector3.Scale(_localScale, p) + _localPosition;
-            return _parent == null ? v : _parent.TransformPoint(v);
-        }
-        public Vector3 InverseTransformPoint(Vector3 p)
-        {
-            Vector3 v = _parent == null ? p : _parent.InverseTransformPoint(p);
-            v = Quaternion.Inverse(_localRotation) * (v - _localPosition);
-            return new Vector3(v.x * Inv(_localScale.x), v.y * Inv(_localScale.y), v.z * Inv(_localScale.z));
-        }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-        public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
-        public Vector3 InverseTransformVector(Vector3 v) { return InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero); }
+public sealed class RectTransform : Transform
+{
+    public enum Axis { Horizontal = 0, Vertical = 1 }
+    public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f), sizeDelta = new Vector2(100f, 100f);
+    Vector2 _anchoredPosition;
 
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-        public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.World ? translation : TransformDirection(translation); }
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
-        public void Translate(Vector3 translation, Transform relativeTo) { position += relativeTo != null ? relativeTo.TransformDirection(translation) : translation; }
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-        public void Rotate(Vector3 eulers, Space relativeTo)
+    // The anchored position also moves the local position (anchors are not laid out here).
+    public Vector2 anchoredPosition
+    {
+        get => _anchoredPosition;
+        set { _anchoredPosition = value; localPosition = new Vector3(value.x, value.y, localPosition.z); }
+    }
+    Vector2 ParentSize() => parent is RectTransform p ? new Vector2(p.rect.width, p.rect.height) : new Vector2(Screen.width, Screen.height);
+    public Rect rect
+    {
+        get
         {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation = _localRotation * q; else rotation = q * rotation;
+            Vector2 ps = anchorMin.x != anchorMax.x || anchorMin.y != anchorMax.y ? ParentSize() : new Vector2(0f, 0f);
+            float w = ps.x * (anchorMax.x - anchorMin.x) + sizeDelta.x, h = ps.y * (anchorMax.y - anchorMin.y) + sizeDelta.y;
+            return new Rect(-pivot.x * w, -pivot.y * h, w, h);
         }
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self) localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 d = worldPosition - position;
-            if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, worldUp);
-        }
-
-        // Hierarchy
-        public void SetParent(Transform p) { SetParent(p, true); }
-        public void SetParent(Transform p, bool worldPositionStays)
-        {
-            if (p == _parent) return;
-            for (Transform t = p; t != null; t = t._parent) if (t == this) { Debug.LogError("Can't parent a transform to its own child."); return; }
-            Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
-            SceneData scene = gameObject.RootData();
-            Detach();
-            _parent = p;
-            if (p != null) p.children.Add(this);
-            else SceneData.AddRoot(scene, gameObject);
-            if (worldPositionStays)
-            {
-                position = pos; rotation = rot;
-                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-                _localScale = new Vector3(scale.x * Inv(ps.x), scale.y * Inv(ps.y), scale.z * Inv(ps.z));
-            }
-            Lifecycle.RefreshTree(gameObject);
-        }
-        // Removes this transform from its parent's children (or its scene's roots).
-        internal void Detach()
-        {
-            if (_parent != null) { _parent.children.Remove(this); _parent = null; }
-            else if (gameObject.sceneData != null) { gameObject.sceneData.roots.Remove(gameObject); }
-            gameObject.sceneData = null;
-        }
-        List<Transform> Siblings()
-        {
-            if (_parent != null) return _parent.children;
-            var list = new List<Transform>();
-            SceneData d = gameObject.sceneData;
-            if (d != null) foreach (GameObject g in d.roots) list.Add(g.transform);
-            return list;
-        }
-        public int GetSiblingIndex() { return Siblings().IndexOf(this); }
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent != null)
-            {
-                children_Move(_parent.children, this, index);
-                return;
-            }
-            SceneData d = gameObject.sceneData;
-            if (d != null) children_Move(d.roots, gameObject, index);
-        }
-        static void children_Move<T>(List<T> list, T item, int index)
-        {
-            list.Remove(item);
-            list.Insert(System.Math.Max(0, System.Math.Min(index, list.Count)), item);
-        }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
-
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
-                if (next == null) return null;
-                t = next;
-            }
-            return t;
-        }
-
-        // Swaps this transform for another (AddComponent<RectTransform> on a plain GameObject).
-        internal void ReplaceWith(Transform t)
-        {
-            GameObject go = gameObject;
-            t._localPosition = _localPosition; t._localRotation = _localRotation; t._localScale = _localScale;
-            t._parent = _parent;
-            if (_parent != null) _parent.children[_parent.children.IndexOf(this)] = t;
-            foreach (Transform c in children) { c._parent = t; t.children.Add(c); }
-            children.Clear();
-            t._gameObject = go;
-            int i = go.components.IndexOf(this);
-            go.components[i] = t;
-            Engine.allComponents[Engine.allComponents.IndexOf(this)] = t;
-            go._transform = t;
-            destroyed = true;
-        }
+    }
+    public void SetSizeWithCurrentAnchors(Axis axis, float size)
+    {
+        Vector2 ps = ParentSize();
+        if (axis == Axis.Horizontal) sizeDelta = new Vector2(size - ps.x * (anchorMax.x - anchorMin.x), sizeDelta.y);
+        else sizeDelta = new Vector2(sizeDelta.x, size - ps.y * (anchorMax.y - anchorMin.y));
     }
 }
