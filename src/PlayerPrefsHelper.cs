@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// Typed access to PlayerPrefs. The GetSet*Property methods back the cached properties of
 /// PlayerPrefsObject: a non-null value is written to PlayerPrefs and to the cache; otherwise the
-/// cache is returned, else the stored value, else the default.
+/// cache is returned, else the stored value, else the default. A cached value counts only while
+/// its key is stored, so clearing PlayerPrefs also clears what the properties return.
 /// </summary>
 public static class PlayerPrefsHelper
 {
@@ -19,13 +20,11 @@ public static class PlayerPrefsHelper
         PlayerPrefs.SetInt(key, value);
     }
 
-    /// <summary>
-    /// Dates are stored as their ticks, written with the invariant culture.
-    /// </summary>
+    // Dates are stored as their ticks, written with the invariant culture.
     public static DateTime GetDateTime(string key, DateTime defaultValue)
     {
         long ticks;
-        if (PlayerPrefs.HasKey(key) && long.TryParse(PlayerPrefs.GetString(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out ticks)
+        if (long.TryParse(PlayerPrefs.GetString(key, ""), NumberStyles.Integer, CultureInfo.InvariantCulture, out ticks)
             && ticks >= DateTime.MinValue.Ticks && ticks <= DateTime.MaxValue.Ticks)
             return new DateTime(ticks);
 
@@ -37,16 +36,10 @@ public static class PlayerPrefsHelper
         PlayerPrefs.SetString(key, value.Ticks.ToString(CultureInfo.InvariantCulture));
     }
 
-    /// <summary>
-    /// Objects are stored as JSON (JsonUtility: public fields). A missing or unreadable entry gives
-    /// defaultValue.
-    /// </summary>
+    // Objects are stored as JSON; a missing or unreadable entry gives defaultValue.
     public static T GetObject<T>(string key, T defaultValue)
     {
-        if (!PlayerPrefs.HasKey(key))
-            return defaultValue;
-
-        string json = PlayerPrefs.GetString(key);
+        string json = PlayerPrefs.GetString(key, "");
         if (string.IsNullOrEmpty(json))
             return defaultValue;
 
@@ -66,114 +59,47 @@ public static class PlayerPrefsHelper
         PlayerPrefs.SetString(key, JsonUtility.ToJson(value));
     }
 
-    // A cached value counts only while its key is stored, so clearing PlayerPrefs also clears
-    // what the properties return.
-
     public static string GetSetStringProperty(ref string field, string key, string value, string defaultValue = null)
     {
         if (value != null)
-        {
             PlayerPrefs.SetString(key, value);
-            field = value;
-            return value;
-        }
-
-        if (!PlayerPrefs.HasKey(key))
+        else if (!PlayerPrefs.HasKey(key))
         {
             field = null;
             return defaultValue;
         }
 
-        if (field == null)
-            field = PlayerPrefs.GetString(key);
-
-        return field;
+        return field = value ?? field ?? PlayerPrefs.GetString(key);
     }
 
     public static int GetSetIntProperty(ref int? field, string key, int? value, int defaultValue = 0)
     {
-        if (value != null)
-        {
-            PlayerPrefs.SetInt(key, value.Value);
-            field = value;
-            return value.Value;
-        }
-
-        if (!PlayerPrefs.HasKey(key))
-        {
-            field = null;
-            return defaultValue;
-        }
-
-        if (field == null)
-            field = PlayerPrefs.GetInt(key, defaultValue);
-
-        return field.Value;
+        return GetSet(ref field, key, value, defaultValue, PlayerPrefs.SetInt, k => PlayerPrefs.GetInt(k, defaultValue));
     }
 
     public static float GetSetFloatProperty(ref float? field, string key, float? value, float defaultValue = 0)
     {
-        if (value != null)
-        {
-            PlayerPrefs.SetFloat(key, value.Value);
-            field = value;
-            return value.Value;
-        }
-
-        if (!PlayerPrefs.HasKey(key))
-        {
-            field = null;
-            return defaultValue;
-        }
-
-        if (field == null)
-            field = PlayerPrefs.GetFloat(key, defaultValue);
-
-        return field.Value;
+        return GetSet(ref field, key, value, defaultValue, PlayerPrefs.SetFloat, k => PlayerPrefs.GetFloat(k, defaultValue));
     }
 
-    /// <summary>
-    /// Stored as an int: 1 true, 0 false.
-    /// </summary>
+    // Stored as an int: 1 true, 0 false.
     public static bool GetSetBoolProperty(ref bool? field, string key, bool? value, bool defaultValue = true)
     {
-        if (value != null)
-        {
-            PlayerPrefs.SetInt(key, value.Value ? 1 : 0);
-            field = value;
-            return value.Value;
-        }
-
-        if (!PlayerPrefs.HasKey(key))
-        {
-            field = null;
-            return defaultValue;
-        }
-
-        if (field == null)
-            field = PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) != 0;
-
-        return field.Value;
+        return GetSet(ref field, key, value, defaultValue, (k, v) => PlayerPrefs.SetInt(k, v ? 1 : 0), k => PlayerPrefs.GetInt(k, 0) != 0);
     }
 
     public static DateTime GetSetDateTimeProperty(ref DateTime? field, string key, DateTime? value, DateTime defaultValue)
     {
+        return GetSet(ref field, key, value, defaultValue, SetDateTime, k => GetDateTime(k, defaultValue));
+    }
+
+    static T GetSet<T>(ref T? field, string key, T? value, T defaultValue, Action<string, T> set, Func<string, T> get) where T : struct
+    {
         if (value != null)
-        {
-            SetDateTime(key, value.Value);
-            field = value;
-            return value.Value;
-        }
+            set(key, value.Value);
+        else if (!PlayerPrefs.HasKey(key))
+            return (field = null) ?? defaultValue;
 
-        if (!PlayerPrefs.HasKey(key))
-        {
-            field = null;
-            return defaultValue;
-        }
-
-        if (field == null)
-            field = GetDateTime(key, defaultValue);
-
-        return field.Value;
+        return (field = value ?? field ?? get(key)).Value;
     }
 }
