@@ -8,9 +8,11 @@ public static class SceneLoader
     /// <summary>
     /// Loads the scene in place of the open ones. The loading panel is hidden once it has loaded,
     /// unless the new scene showed the panel again itself (GameScene keeps it until it is set up).
+    /// The clock (AppManager.now) is refreshed first, so the new scene reads the current time.
     /// </summary>
     public static void LoadSceneAsync(string sceneName)
     {
+        AppManager.RefreshNow();
         pendingSceneName = sceneName;
         showCountAtRequest = LoadingPanel.showCount;
 
