@@ -13,8 +13,14 @@ public class AlphaTransition : MonoBehaviour {
     public event Action onAlphaFinish;
 
     private Coroutine alphaCoroutine;
+    private bool shown;
 
     public void Show() {
+        // Showing again while shown (or fading in) keeps the running fade.
+        if (this.shown && this.isActiveAndEnabled) {
+            return;
+        }
+        this.shown = true;
         this.StopAlpha();
         GameObjectHelper.Activate(this, true);
 
@@ -28,6 +34,7 @@ public class AlphaTransition : MonoBehaviour {
     }
 
     public void Hide(bool immediate) {
+        this.shown = false;
         this.StopAlpha();
 
         if (immediate || this.duration <= 0f || !this.isActiveAndEnabled) {

@@ -18,6 +18,10 @@ public class CollectableGroup : MonoBehaviour {
     public CollectableItem[] items;
     public CollectableGroupEvent onPickUp = new CollectableGroupEvent();
 
+    // Indices of the picked items, kept apart from the items so that they can be saved after the
+    // scene's objects are gone (Gameplay saves as GameScene unloads).
+    private readonly List<string> picked = new List<string>();
+
     public string playerPrefsKey {
         get { return "collectableGroup_" + this.name; }
     }
@@ -65,6 +69,7 @@ public class CollectableGroup : MonoBehaviour {
         }
         item.picked = true;
         item.gameObject.SetActive(false);
+        this.picked.Add(Array.IndexOf(this.items, item).ToString());
         this.onPickUp.Invoke(this, item);
     }
 
@@ -72,13 +77,7 @@ public class CollectableGroup : MonoBehaviour {
     /// Saves the indices of the picked items, comma separated.
     /// </summary>
     public void SavePlayerPrefs() {
-        List<string> picked = new List<string>();
-        for (int i = 0; i < this.items.Length; i++) {
-            if (this.items[i] != null && this.items[i].picked) {
-                picked.Add(i.ToString());
-            }
-        }
-        PlayerPrefs.SetString(this.playerPrefsKey, string.Join(",", picked));
+        PlayerPrefs.SetString(this.playerPrefsKey, string.Join(",", this.picked));
     }
 
     public void LoadPlayerPrefs() {
@@ -90,6 +89,7 @@ public class CollectableGroup : MonoBehaviour {
             int index;
             if (int.TryParse(part, out index) && index >= 0 && index < this.items.Length && this.items[index] != null) {
                 this.items[index].picked = true;
+                this.picked.Add(part);
                 this.items[index].gameObject.SetActive(false);
             }
         }
