@@ -53,13 +53,15 @@ namespace Host
             g.policeSirenButton = Build.Button("PoliceSirenButton", canvas, "Siren", g.TogglePoliceSiren).GetComponent<RectTransform>();
 
             g.numbersPanel = Build.Panel("NumbersPanel", canvas);
-            g.speedText = Build.Text("SpeedText", g.numbersPanel, "");
-            g.distanceText = Build.Text("DistanceText", g.numbersPanel, "");
+            NumbersPanel numbers = g.numbersPanel.gameObject.AddComponent<NumbersPanel>();
+            numbers.gameplay = g;
+            numbers.speedText = Build.Text("SpeedText", g.numbersPanel, "");
+            numbers.distanceText = Build.Text("DistanceText", g.numbersPanel, "");
             g.gaugePanel = Build.Panel("GaugePanel", canvas);
             Gauge gauge = g.gaugePanel.gameObject.AddComponent<Gauge>();
             gauge.gameplay = g;
             gauge.arrow = Build.Image("GaugeArrow", g.gaugePanel).rectTransform();
-            g.rpmText = Build.Text("RpmText", g.gaugePanel, "");
+            numbers.rpmText = Build.Text("RpmText", g.gaugePanel, "");
             g.allowedMaxSpeedPanel = Build.Panel("AllowedMaxSpeedPanel", canvas);
             Build.Text("AllowedMaxSpeedText", g.allowedMaxSpeedPanel, "80");
 

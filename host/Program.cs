@@ -12,6 +12,13 @@ namespace Host
         public static readonly Dictionary<string, Action> all = new Dictionary<string, Action>
         {
             { "MenuScene", MenuSceneBuilder.BuildScene },
+            { "GarageScene", GarageSceneBuilder.BuildScene },
+            { "GameScene", GameSceneBuilder.BuildScene },
+            { "RaceTrack1", RaceSceneBuilder.BuildScene },
+            { "RaceTrack2", RaceSceneBuilder.BuildScene },
+            { "RaceTrack3", RaceSceneBuilder.BuildScene },
+            { "CityScene", CitySceneBuilder.BuildScene },
+            { "TestScene", TestSceneBuilder.BuildScene },
         };
     }
 

@@ -245,10 +245,8 @@ public class Gameplay : MonoBehaviour
                 photonManager.Connect();
             }
             SceneManager.sceneLoaded -= OnCityAdditiveSceneLoaded;
+            citySceneLoaded = true;
         }
-        // Set on any scene load, not just the city, and the handler unhooks itself only after the
-        // city loads.
-        citySceneLoaded = true;
     }
 
     private void OnSceneUnloaded(Scene scene)
@@ -1019,12 +1017,9 @@ public class Gameplay : MonoBehaviour
 
             if (!policeCanSee)
             {
-                // The loop bound counts shown barricades but indexes the array from zero, so it
-                // checks the first N barricades, where N is how many are shown, not necessarily
-                // the shown ones.
-                for (int i = 0; i < barricades.Count(b => b.isShown); i++)
+                for (int i = 0; i < barricades.Length; i++)
                 {
-                    if (barricades[i].Contains(playerCar.transform.position))
+                    if (barricades[i].isShown && barricades[i].Contains(playerCar.transform.position))
                     {
                         policeCanSee = true;
                         break;
@@ -1044,10 +1039,7 @@ public class Gameplay : MonoBehaviour
                 if (Time.time > timeToEscapeTimeout)
                 {
                     catchingTimeout = 0;
-                    // Losing the police ends the chase as Catched, which is the branch that sets
-                    // restorePoliceTimeout so Free() ignores speeding for restorePoliceTime
-                    // seconds afterwards.
-                    EndChase(ThiefModeResult.Catched);
+                    EndChase(ThiefModeResult.Escape);
                     escapingPanel.FadeIn(true);
                 }
             }
@@ -1069,9 +1061,9 @@ public class Gameplay : MonoBehaviour
             yield return null;
             if (!isCatching)
             {
-                for (int i = 0; i < barricades.Count(b => b.isShown); i++)
+                for (int i = 0; i < barricades.Length; i++)
                 {
-                    if (barricades[i].Contains(playerCar.transform.position))
+                    if (barricades[i].isShown && barricades[i].Contains(playerCar.transform.position))
                     {
                         isCatching = true;
                         break;
@@ -1093,11 +1085,8 @@ public class Gameplay : MonoBehaviour
             {
                 isCatching = false; 
                 catchingTimeout = 0;
-                // The result names are inverted relative to their meaning here: being held by the
-                // police ends the chase as Escape, and SetFinishedPoliceChase(Escape) pays
-                // creditsByEscaping and counts a win. CatchingPanel_OnFadeInFinish, wired to this
-                // panel, passes Catched instead, so the credits depend on which fade handler runs.
-                EndChase(ThiefModeResult.Escape);
+                // Being held ends as Catched, which starts the restorePoliceTime grace.
+                EndChase(ThiefModeResult.Catched);
                 catchingPanel.FadeIn(true);
             }
         }
@@ -1144,6 +1133,8 @@ public class Gameplay : MonoBehaviour
             yield return null;
         }
 
+        // Every siren was just switched on: the next check mutes all but the nearest again.
+        lastClosestPolice = null;
         ActivateBarricades(true);
 
         startChaseCoroutine = null;
@@ -1677,9 +1668,8 @@ public class Gameplay : MonoBehaviour
     {
         MonoBehaviourHelper.SetTimeout(this, () =>
         {
-            // The bonus uses creditsByCatching while the base uses creditsByLose, so the deducted
-            // amount mixes both settings.
-            int bonus = Mathf.RoundToInt(GameSettings.creditsByCatching * opponentLevel) * Mathf.Abs((int)playerCar.carClass - 3);
+            // Like the loss in thief mode, both the bonus and the base come from creditsByLose.
+            int bonus = Mathf.RoundToInt(GameSettings.creditsByLose * opponentLevel) * Mathf.Abs((int)playerCar.carClass - 3);
             int credits = GameSettings.creditsByLose + bonus;
             SetCredits(-credits, string.Format("{0} (-{1})", credits, bonus), creditsNegativeColor);
 
