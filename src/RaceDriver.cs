@@ -1,9 +1,10 @@
+using System;
 using FluffyUnderware.Curvy;
 using UnityEngine;
 
 /// <summary>
-/// One driver of a challenge race, player or opponent: its laps, times and position. (Counted
-/// with the challenge job; until then it only keeps what it is given.)
+/// One driver of a challenge race, player or opponent: its laps, times and position. lap is the
+/// lap being driven (0 until the start line is first crossed).
 /// </summary>
 public class RaceDriver : MonoBehaviour {
     public enum DriverState {
@@ -27,6 +28,7 @@ public class RaceDriver : MonoBehaviour {
     public float diffLastBestLapTime;
     public float historicBestLapTime = float.MaxValue;
     public float historicBestRaceTime = float.MaxValue;
+    public float progress;
 
     public VehicleRaceDriverAI raceDriverAI;
     public CurvySpline track;
@@ -36,6 +38,12 @@ public class RaceDriver : MonoBehaviour {
     public Transform positionSensor;
     public float gridDistance;
 
+    [NonSerialized]
+    public RaceTrackSplit nextSplit;
+
+    /// <summary>
+    /// Driver number n starts from grid slot n - 1.
+    /// </summary>
     public void SetDriver(int number, string driverName, bool isPlayer, VehicleRaceDriverAI ai, CurvySpline track, int direction, Rigidbody rigidbody, Transform positionSensor, CurvySpline alternativeTrack, float gridDistance) {
         this.number = number;
         this.driverName = driverName;
@@ -44,9 +52,11 @@ public class RaceDriver : MonoBehaviour {
         this.track = track;
         this.direction = direction;
         this.cachedRigidbody = rigidbody;
-        this.positionSensor = positionSensor;
+        this.positionSensor = positionSensor != null ? positionSensor : this.transform;
         this.alternativeTrack = alternativeTrack;
         this.gridDistance = gridDistance;
+        this.gridPosition = number - 1;
+        this.position = number;
     }
 
     public void SetHistoricRecords(float bestLapTime, float bestRaceTime) {
@@ -54,6 +64,37 @@ public class RaceDriver : MonoBehaviour {
         this.historicBestRaceTime = bestRaceTime;
     }
 
+    public void Ready(RaceTrackSplit firstSplit) {
+        this.driverState = DriverState.Ready;
+        this.nextSplit = firstSplit;
+        this.lap = this.finalPosition = 0;
+        this.lapTime = this.raceElapsedTime = this.diffLastBestLapTime = this.progress = 0f;
+        this.bestLapTime = float.MaxValue;
+        this.position = this.gridPosition + 1;
+    }
+
     public void StartRace() {
+        this.driverState = DriverState.Race;
+        if (this.raceDriverAI != null) {
+            this.raceDriverAI.spline = this.track;
+            this.raceDriverAI.direction = this.direction;
+            this.raceDriverAI.StartAI();
+        }
+    }
+
+    /// <summary>
+    /// Closes the lap: its difference to the best lap so far (0 for the first), then the records.
+    /// </summary>
+    public void EndLap() {
+        this.diffLastBestLapTime = this.bestLapTime < float.MaxValue ? this.lapTime - this.bestLapTime : 0f;
+        this.bestLapTime = Mathf.Min(this.bestLapTime, this.lapTime);
+        this.historicBestLapTime = Mathf.Min(this.historicBestLapTime, this.lapTime);
+    }
+
+    void Update() {
+        if (this.driverState == DriverState.Race) {
+            this.raceElapsedTime += Time.deltaTime;
+            this.lapTime += Time.deltaTime;
+        }
     }
 }
