@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class GizmosHelper
 {
+    private const int circleSegments = 32;
+
     private static void GetGizmosColor()
     {
     }
@@ -24,12 +26,23 @@ public class GizmosHelper
         DrawArrowCap(end - direction * 0.5f, direction, capSize);
     }
 
+    /// <summary>
+    /// A cone: its tip capSize ahead of position along direction, its base a circle of half
+    /// capSize round position.
+    /// </summary>
     public static void DrawArrowCap(Vector3 position, Vector3 direction, float capSize)
     {
+        direction = direction.normalized;
+        Vector3 side = RotateTo(direction) * Vector3.up * (capSize * 0.5f);
+
+        for (int i = 0; i < 4; i++)
+            Gizmos.DrawLine(position + direction * capSize, position + Quaternion.AngleAxis(90f * i, direction) * side);
+        DrawCircle(position, direction, capSize * 0.5f);
     }
 
     public static void DrawCircle(Vector3 center, Vector3 normal, float radius)
     {
+        DrawArc(center, normal, RotateTo(normal) * Vector3.up, 360f, radius, true);
     }
 
     /// <summary>
@@ -42,6 +55,7 @@ public class GizmosHelper
 
     public static void DrawLabel(Vector3 position, string text)
     {
+        UnityEditor.Handles.Label(position, text);
     }
 
     public static void DrawLine(Vector3 start, Vector3 end)
@@ -58,8 +72,24 @@ public class GizmosHelper
         DrawLine(center, center + Vector3.up * lineHeight);
     }
 
+    /// <summary>
+    /// Line segments round normal from the direction `from`; a solid arc (wire off) also draws
+    /// spokes from the centre to each point.
+    /// </summary>
     public static void DrawArc(Vector3 center, Vector3 normal, Vector3 from, float angle, float radius, bool wire)
     {
+        from = from.normalized * radius;
+        int segments = Mathf.Max(1, Mathf.CeilToInt(Mathf.Abs(angle) / 360f * circleSegments));
+        Vector3 last = center + from;
+
+        for (int i = 1; i <= segments; i++)
+        {
+            Vector3 point = center + Quaternion.AngleAxis(angle * i / segments, normal) * from;
+            Gizmos.DrawLine(last, point);
+            if (!wire)
+                Gizmos.DrawLine(center, point);
+            last = point;
+        }
     }
 
     /// <summary>
