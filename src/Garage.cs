@@ -321,14 +321,14 @@ public class Garage : MonoBehaviour
 				// changed.
 				if (selectedCarSetting.currentState == Car.GameState.Unlock)
 				{
+                    // Buying with credits resets the video-gift count, so the rewarded-video gift
+                    // limit starts over.
+                    PlayerPrefsObject.rewardedVideoGiftCarCnt(0);
+
 					// The price is read from the setting returned by UnlockCar, after the unlock.
 					AddCredits(-selectedCarSetting.credits);
 					
 					if (!unlockSound.isPlaying) unlockSound.PlayDelayed(1f);
-
-                    // Buying with credits resets the video-gift count, so the rewarded-video gift
-                    // limit starts over.
-                    PlayerPrefsObject.rewardedVideoGiftCarCnt(0);
 
                     GAManager.LogEvent("garage", "unlock_car", selectedCarSetting.name);
 				}

@@ -74,7 +74,6 @@ public class GarageTests : IDisposable
         h.Execute("click PoliceSedan");
         h.Execute("click UnlockButton");
         Assert.Equal(0, PlayerPrefsObject.rewardedVideoGiftCarCnt());
-        h.Execute("click Compact");
         Assert.Contains("+ button GiftVideoButton", h.Execute("click GiftButton"));
     }
 
