@@ -272,8 +272,11 @@ namespace Host
             if (button != null && button.enabled)
             {
                 Text label = go.GetComponentInChildren<Text>();
-                lines.Add("button " + name + (label != null ? " \"" + OneLine(label.text) + "\"" : "") + (button.interactable ? "" : " [disabled]"));
+                string colour = label != null && label.color.ToString() != Color.white.ToString() ? " " + label.color : "";
+                lines.Add("button " + name + (label != null ? " \"" + OneLine(label.text) + "\"" + colour : "") + (button.interactable ? "" : " [disabled]"));
             }
+            ScrollRect scroll = go.GetComponent<ScrollRect>();
+            if (scroll != null) lines.Add("scroll " + name + ": " + (scroll.enabled ? "on" : "off"));
             Toggle toggle = go.GetComponent<Toggle>();
             if (toggle != null && toggle.enabled) lines.Add("toggle " + name + ": " + (toggle.isOn ? "on" : "off") + (toggle.interactable ? "" : " [disabled]"));
             Dropdown dropdown = go.GetComponent<Dropdown>();
