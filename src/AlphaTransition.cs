@@ -60,13 +60,7 @@ public class AlphaTransition : MonoBehaviour {
     }
 
     private IEnumerator AlphaTo(float from, float to) {
-        float elapsed = 0f;
-        this.alpha = from;
-        while (elapsed < this.duration) {
-            yield return null;
-            elapsed += Time.deltaTime;
-            this.alpha = Mathf.Lerp(from, to, Mathf.Clamp01(elapsed / this.duration));
-        }
+        yield return MonoBehaviourHelper.Tween(from, to, this.duration, a => this.alpha = a);
         this.alpha = to;
         this.alphaCoroutine = null;
 

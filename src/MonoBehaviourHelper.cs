@@ -20,4 +20,19 @@ public static class MonoBehaviourHelper
         if (action != null)
             action();
     }
+
+    /// <summary>
+    /// Moves a value from `from` to `to` over duration seconds, one step a frame (fades).
+    /// </summary>
+    public static IEnumerator Tween(float from, float to, float duration, Action<float> set)
+    {
+        float elapsed = 0f;
+        set(from);
+        while (elapsed < duration)
+        {
+            yield return null;
+            elapsed += Time.deltaTime;
+            set(Mathf.Lerp(from, to, Mathf.Clamp01(elapsed / duration)));
+        }
+    }
 }
