@@ -93,6 +93,7 @@ namespace Host
             RectTransform stamina = Build.Panel("ThiefStaminaPanel", canvas);
             g.thiefStaminiaBar = stamina.gameObject.AddComponent<StaminiaBar>();
             g.thiefStaminiaBar.fillImage = Build.Image("ThiefStaminaFill", stamina);
+            g.thiefStaminiaBar.valueText = Build.Text("ThiefStaminaText", stamina, "");
             RectTransform connection = Build.Panel("ConnectionLoadingPanel", canvas);
             g.connectionLoadingPanel = connection.gameObject.AddComponent<ConnectionLoadingPanel>();
             g.connectionLoadingPanel.progressBarImage = Build.Image("ConnectionProgressBar", connection);

@@ -2,10 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The thief's stamina as a bar: value 0..1 is the fill of its image.
+/// The thief's stamina as a bar: value 0..1 is the fill of its image, and its text shows it in percent.
 /// </summary>
 public class StaminiaBar : MonoBehaviour {
     public Image fillImage;
+    public Text valueText;
 
     private float _value = 1f;
 
@@ -15,6 +16,9 @@ public class StaminiaBar : MonoBehaviour {
             this._value = Mathf.Clamp01(value);
             if (this.fillImage != null) {
                 this.fillImage.fillAmount = this._value;
+            }
+            if (this.valueText != null) {
+                this.valueText.text = Mathf.RoundToInt(this._value * 100f) + "%";
             }
         }
     }
