@@ -50,6 +50,7 @@ namespace Host
             car.photonView = go.AddComponent<PhotonView>();
             car.carPhotonViewManager = go.AddComponent<CarPhotonViewController>();
             car.photonView.ObservedComponents.Add(car.carPhotonViewManager);
+            car.agent = Build.Go("Agent", go.transform).transform;
             car.positionSensorTransform = Build.Go("PositionSensor", go.transform, new Vector3(0f, 0.5f, 2.25f)).transform;
 
             if (setting.isPoliceCar)

@@ -134,9 +134,7 @@ public class CarPhotonViewController : PunBehaviour, IPunObservable
             car.mapMarker.isPlayer = false;
             car.mapMarker.IntantiateMarker(gameplay.driverCarMarker, gameplay.map, false);
             car.radarMarker = gameplay.radar.AddMarker(car.transform);
-            // This multiplies drag by twice itself, giving 2·d², not 2·d: a drag of 0.5 becomes
-            // 0.5 and a drag of 2 becomes 8.
-            rb.drag *= rb.drag * 2; // Correct drag
+            rb.drag *= 2; // Correct drag: doubled
         }
     }
 

@@ -3,8 +3,7 @@ using FluffyUnderware.Curvy;
 using UnityEngine;
 
 /// <summary>
-/// Drives the player's network car along a spline, to test multiplayer sync. (Driving comes with
-/// the multiplayer job.)
+/// Drives the player's network car along a spline, to test multiplayer sync.
 /// </summary>
 public class VehicleNetworkTestAI : MonoBehaviour {
     public enum State {
@@ -26,9 +25,37 @@ public class VehicleNetworkTestAI : MonoBehaviour {
         }
     }
 
+    public float cruiseSpeed = 12f, lookAhead = 10f;
+
+    private bool started;
+
     public void StartAI() {
+        this.started = true;
     }
 
     public void StopAI() {
+        this.started = false;
+        if (this.controller != null) {
+            this.controller.throttleInput = 0;
+            this.controller.steerInput = 0;
+            this.controller.brakeInput = 0;
+        }
+    }
+
+    void FixedUpdate() {
+        if (!this.started || this.ntTestState != State.FollowSpline || this.controller == null || this.spline == null) {
+            return;
+        }
+        if (this.overrideControllerSetup) {
+            this.controller.tireFriction = this.tireFriction;
+            this.controller.forceCurveShape = this.forceCurveShape;
+        }
+        // Steers toward the spline point lookAhead metres past the nearest one, at cruise speed.
+        float tf = this.spline.GetNearestPointTF(this.transform.position);
+        Vector3 local = this.transform.InverseTransformPoint(this.spline.Interpolate(tf + this.lookAhead / Mathf.Max(1f, this.spline.Length)));
+        float steer = Mathf.Clamp((float)System.Math.Atan2(local.x, local.z) * Mathf.Rad2Deg / this.controller.maxSteerAngle, -1f, 1f);
+        this.controller.steerInput = steer;
+        this.controller.throttleInput = this.controller.speed < this.cruiseSpeed * (1f - 0.5f * Mathf.Abs(steer)) ? 1f : 0f;
+        this.controller.brakeInput = 0;
     }
 }
