@@ -49,7 +49,18 @@ namespace Host
             Button exit = Build.Button("ExitButton", canvas, "Exit", g.gameManager.Exit);
             Build.Button("CameraButton", canvas, "Camera", g.input.ChangeCamera);
             Build.Button("RearViewButton", canvas, "Rear view", g.input.RearViewPress);
-            Build.Button("TestNetworkButton", canvas, "Test network", g.SwitchTestNetwork);
+            // In-game options: steering and units through Gameplay; OptionsPanel switches the unit toggles.
+            OptionsPanel options = Build.Panel("OptionsPanel", canvas, false).gameObject.AddComponent<OptionsPanel>();
+            Build.Dropdown("SteeringModeDropdown", options.transform, System.Enum.GetNames(typeof(VehicleETCInput.SteeringMode)), g.SetSteeringMode)
+                .gameObject.AddComponent<SteeringModeUI>();
+            options.kmhToggle = Build.Toggle("KmhToggle", options.transform, "Km/h", true, g.KmhUnitToggle);
+            options.kmhToggle.onValueChanged.AddListener(options.OnKmhToggle);
+            options.kmhToggle.gameObject.AddComponent<UnitUI>().unit = MathHelper.Unit.Kmh;
+            options.mphToggle = Build.Toggle("MphToggle", options.transform, "MPH", false, g.MPHUnitToggle);
+            options.mphToggle.onValueChanged.AddListener(options.OnMphToggle);
+            options.mphToggle.gameObject.AddComponent<UnitUI>().unit = MathHelper.Unit.Mph;
+            Build.Button("OptionsButton", canvas, "Options", options.Show);
+            Build.Button("OptionsCloseButton", options.transform, "Close", options.Close);
             g.policeSirenButton = Build.Button("PoliceSirenButton", canvas, "Siren", g.TogglePoliceSiren).GetComponent<RectTransform>();
 
             g.numbersPanel = Build.Panel("NumbersPanel", canvas);
@@ -70,6 +81,12 @@ namespace Host
             g.map.container = Build.Ui("MapMarkers", g.mapPanel);
             g.radar = Build.Panel("RadarPanel", canvas).gameObject.AddComponent<Radar>();
             g.radar.markerPrefab = g.driverCarMarker;
+            // Multiplayer (the radar shows in a room): pause, leave the room, server time; one support logger.
+            Build.Toggle("PauseToggle", g.radar.transform, "Pause", false, g.OnPaused);
+            Build.Button("LeaveRoomButton", g.radar.transform, "Leave room", () => PhotonNetwork.LeaveRoom());
+            Build.Button("TestNetworkButton", g.radar.transform, "Test network", g.SwitchTestNetwork);
+            g.radar.gameObject.AddComponent<ServerTime>();
+            g.photonManager.gameObject.AddComponent<SupportLogger>();
 
             g.thiefCountsPanel = Build.Panel("ThiefCountsPanel", canvas);
             g.thiefCountsText = Build.Text("ThiefCountsText", g.thiefCountsPanel, "");
@@ -98,6 +115,7 @@ namespace Host
             g.connectionLoadingPanel = connection.gameObject.AddComponent<ConnectionLoadingPanel>();
             g.connectionLoadingPanel.progressBarImage = Build.Image("ConnectionProgressBar", connection);
             g.connectionLoadingPanel.labelText = Build.Text("ConnectionLabelText", connection, "Connecting...");
+            connection.gameObject.AddComponent<ShowStatusWhenConnecting>().Skin = new GUISkin { customStyles = new[] { new GUIStyle() } };
 
             // Race HUD: hides the game's exit and camera controls while racing.
             RectTransform hudT = Build.Panel("RaceHUD", canvas);

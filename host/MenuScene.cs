@@ -28,11 +28,11 @@ namespace Host
 
             // Main panel: the menu's buttons, credits and tooltips.
             Transform main = Build.Panel("MainPanel", canvas);
-            Build.Button("PlayPoliceButton", main, "Play Police", menu.PlayPoliceMode);
-            Build.Button("PlayThiefButton", main, "Play Thief", menu.PlayThiefMode);
-            Build.Button("PlayChallengeButton", main, "Challenge", menu.PlayChallengeMode);
+            Hover(Build.Button("PlayPoliceButton", main, "Play Police", menu.PlayPoliceMode));
+            Hover(Build.Button("PlayThiefButton", main, "Play Thief", menu.PlayThiefMode));
+            Hover(Build.Button("PlayChallengeButton", main, "Challenge", menu.PlayChallengeMode));
             Build.Button("PlayMultiplayerButton", main, "Multiplayer", menu.PlayMultiplayerMode);
-            Build.Button("GarageButton", main, "Garage", menu.GoToGarage);
+            Hover(Build.Button("GarageButton", main, "Garage", menu.GoToGarage));
             menu.giftButton = Build.Button("GiftButton", main, "Gift", menu.GoToGarageToGift);
             Build.Button("OptionsButton", main, "Options", menu.ShowOptionsPanel);
             Build.Button("RateUsButton", main, "Rate us", menu.RateUs);
@@ -75,10 +75,12 @@ namespace Host
             // Options panel: steering mode, units, graphics toggles (its component listens to its toggles).
             Transform optionsT = Build.Panel("OptionsPanel", canvas);
             OptionsPanel options = optionsT.gameObject.AddComponent<OptionsPanel>();
-            Build.Dropdown("SteeringModeDropdown", optionsT, Enum.GetNames(typeof(VehicleETCInput.SteeringMode)))
+            Build.Dropdown("SteeringModeDropdown", optionsT, Enum.GetNames(typeof(VehicleETCInput.SteeringMode)), options.OnSteeringModeDropdown)
                 .gameObject.AddComponent<SteeringModeUI>();
-            Build.Toggle("KmhToggle", optionsT, "Km/h", true).gameObject.AddComponent<UnitUI>().unit = MathHelper.Unit.Kmh;
-            Build.Toggle("MphToggle", optionsT, "MPH", false).gameObject.AddComponent<UnitUI>().unit = MathHelper.Unit.Mph;
+            options.kmhToggle = Build.Toggle("KmhToggle", optionsT, "Km/h", true, options.OnKmhToggle);
+            options.kmhToggle.gameObject.AddComponent<UnitUI>().unit = MathHelper.Unit.Kmh;
+            options.mphToggle = Build.Toggle("MphToggle", optionsT, "MPH", false, options.OnMphToggle);
+            options.mphToggle.gameObject.AddComponent<UnitUI>().unit = MathHelper.Unit.Mph;
             options.graphicsQualityToggle = Build.Toggle("GraphicsQualityToggle", optionsT, "Graphics", true);
             MenuTooltip qualityTip = Tooltip("GraphicsQualityTooltip", optionsT, "");
             options.graphicsQualityTooltipText = qualityTip.content.GetComponent<Text>();
@@ -99,6 +101,12 @@ namespace Host
             boards.closeButton = Build.Button("LeaderboardsCloseButton", boardsT, "Close");
             menu.leaderboardsModalPanel = boards;
             Build.Button("LeaderboardsButton", main, "Leaderboards", boards.Show);
+        }
+
+        /// <summary>The button's label changes colour under the pointer.</summary>
+        static void Hover(Button button)
+        {
+            button.GetComponentInChildren<Text>().gameObject.AddComponent<ExitGames.UtilityScripts.TextButtonTransition>();
         }
 
         /// <summary>A help tooltip on a panel: the MenuTooltip's object with an Image, its content a Text.</summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's leaderboards over the games service. Nothing is reported or shown before Init.
+/// The game's leaderboards over the games service, which starts on first use.
 /// </summary>
 public static class LeaderboardsHelper
 {
@@ -45,6 +45,13 @@ public static class LeaderboardsHelper
             if (callback != null)
                 callback(success);
         });
+    }
+
+    static bool Ready()
+    {
+        if (gamesServices == null)
+            Init();
+        return initialized;
     }
 
     /// <summary>
@@ -91,7 +98,7 @@ public static class LeaderboardsHelper
 
     public static void ReportScore(long score, string board)
     {
-        if (!initialized)
+        if (!Ready())
         {
             Debug.Log(string.Format("Games services: not initialized, score {0} for {1} not reported", score, board));
             return;
@@ -103,7 +110,7 @@ public static class LeaderboardsHelper
 
     public static void ShowLeaderboards()
     {
-        if (!initialized)
+        if (!Ready())
             return;
 
         Debug.Log("Games services: show leaderboards");
@@ -112,7 +119,7 @@ public static class LeaderboardsHelper
 
     public static void ShowLeaderboard(string board)
     {
-        if (!initialized)
+        if (!Ready())
             return;
 
         Debug.Log("Games services: show leaderboard " + board);

@@ -4,7 +4,8 @@ using UnityEngine.UI;
 /// <summary>
 /// The options panel: its toggles show and save PlayerPrefsObject's graphics (effects), fog,
 /// shadows, map and gauge flags; fog and shadows take effect at once through AppSettingsHelper.
-/// The steering dropdown and unit toggles have their own components (SteeringModeUI, UnitUI).
+/// The steering dropdown and unit toggles show the saved values (SteeringModeUI, UnitUI) and save
+/// changes through the handlers below; the unit toggles switch each other.
 /// </summary>
 public class OptionsPanel : MonoBehaviour {
     public Toggle graphicsQualityToggle;
@@ -15,6 +16,8 @@ public class OptionsPanel : MonoBehaviour {
     public Toggle shadowsToggle;
     public Toggle mapToggle;
     public Toggle gaugeToggle;
+    public Toggle kmhToggle;
+    public Toggle mphToggle;
 
     private bool listening;
     private bool refreshing;
@@ -46,6 +49,24 @@ public class OptionsPanel : MonoBehaviour {
     }
 
     #region Toggles
+    public void OnSteeringModeDropdown(int value) {
+        PlayerPrefsObject.steeringMode((VehicleETCInput.SteeringMode)value);
+    }
+
+    public void OnKmhToggle(bool isOn) {
+        this.SetUnit(isOn ? MathHelper.Unit.Kmh : MathHelper.Unit.Mph);
+    }
+
+    public void OnMphToggle(bool isOn) {
+        this.SetUnit(isOn ? MathHelper.Unit.Mph : MathHelper.Unit.Kmh);
+    }
+
+    private void SetUnit(MathHelper.Unit unit) {
+        PlayerPrefsObject.unit((int)unit);
+        this.kmhToggle.isOn = unit == MathHelper.Unit.Kmh;
+        this.mphToggle.isOn = unit == MathHelper.Unit.Mph;
+    }
+
     public void OnGraphicsQualityToggle(bool isOn) {
         if (this.refreshing) return;
         PlayerPrefsObject.enableFX(isOn);
