@@ -52,7 +52,6 @@ public class ChallengePanel : MonoBehaviour
 
 	public void Show(bool fading = false)
 	{
-		creditsButton.interactable = hasCredits;
 		if (fading)
 			fade.FadeIn();
 		else
@@ -60,6 +59,7 @@ public class ChallengePanel : MonoBehaviour
 
 		// PreparePanel must run before the price and reward texts are filled from it.
 		challengeManager.active.PreparePanel();
+		creditsButton.interactable = hasCredits;
 
 		rewardText.text = challengeManager.active.leveledReward.ToString("N0", LocalizationHelper.cultureInfo);
 		priceText.text = challengeManager.active.leveledPrice.ToString("N0", LocalizationHelper.cultureInfo);

@@ -72,7 +72,7 @@ public class ChallengeTests
     public void NoPaidStartWithoutTheCreditsAndPracticeHasNoLapLimitAndPaysNothing()
     {
         Enter(10);
-        h.Execute("click ChallengeCreditsButton");
+        Assert.Contains("not interactable", h.Execute("click ChallengeCreditsButton"));
         h.Execute("wait 3");
         Assert.Null(Object.FindObjectOfType<RaceController>());
         Assert.Equal(10, PlayerPrefsObject.credits());
