@@ -1,4 +1,5 @@
 // Host: builds GarageScene's objects, fields and UI events as the editor's scene would hold them.
+using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -68,8 +69,8 @@ namespace Host
             garage.giftRateUsButton = Build.Button("GiftRateUsButton", main, "Rate us", rateUs.Show);
 
             // Daily rewards (each listens to its own button).
-            garage.fbDailyShareButton = Daily<FacebookDailyShareButton>("DailyShare", main, "Share", garage.FBDailyShareLink_ScheduledRewardButton_OnSucceed);
-            Daily<DailyRewardedVideoButton>("DailyVideo", main, "Watch a video", garage.DailyRewardedVideoButton_OnSucceed);
+            garage.fbDailyShareButton = Daily<FacebookDailyShareButton>("DailyShare", main, "Share", garage.FBDailyShareLink_ScheduledRewardButton_OnSucceed, b => b.Share);
+            Daily<DailyRewardedVideoButton>("DailyVideo", main, "Watch a video", garage.DailyRewardedVideoButton_OnSucceed, b => b.ShowVideo);
 
             // Carousel: the ScrollRect and the item template with its indicators.
             garage.carouselScrollRect = Build.ScrollRect("CarouselScrollRect", main);
@@ -99,11 +100,11 @@ namespace Host
             return video;
         }
 
-        static T Daily<T>(string name, Transform parent, string label, UnityAction<ScheduledRewardButton, int> onSucceed) where T : ScheduledRewardButton
+        static T Daily<T>(string name, Transform parent, string label, UnityAction<ScheduledRewardButton, int> onSucceed, Func<T, UnityAction> onClick) where T : ScheduledRewardButton
         {
             RectTransform panel = Build.Panel(name + "Panel", parent);
             T daily = panel.gameObject.AddComponent<T>();
-            daily.button = Build.Button(name + "Button", panel, label);
+            daily.button = Build.Button(name + "Button", panel, label, onClick(daily));
             daily.rewardText = Build.Text(name + "RewardText", panel, "");
             daily.remainingText = Build.Text(name + "RemainingText", panel, "");
             daily.ppKeyLastDateDailyReward = name + "LastDate";

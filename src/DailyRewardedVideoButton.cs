@@ -3,16 +3,6 @@
 /// claims the scheduled reward (onSucceed).
 /// </summary>
 public class DailyRewardedVideoButton : ScheduledRewardButton {
-    private bool listening;
-
-    protected override void Start() {
-        base.Start();
-        if (!this.listening && this.button != null) {
-            this.button.onClick.AddListener(this.ShowVideo);
-            this.listening = true;
-        }
-    }
-
     public void ShowVideo() {
         if (!this.allowed) {
             return;

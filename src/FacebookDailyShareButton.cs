@@ -5,16 +5,6 @@ using UnityEngine;
 /// succeeds, claims the scheduled reward (onSucceed).
 /// </summary>
 public class FacebookDailyShareButton : ScheduledRewardButton {
-    private bool listening;
-
-    protected override void Start() {
-        base.Start();
-        if (!this.listening && this.button != null) {
-            this.button.onClick.AddListener(this.Share);
-            this.listening = true;
-        }
-    }
-
     public void Share() {
         if (!this.allowed) {
             return;
