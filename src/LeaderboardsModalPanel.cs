@@ -10,13 +10,7 @@ public class LeaderboardsModalPanel : MonoBehaviour {
     public Button[] challengeRaceButtons;
     public Button closeButton;
 
-    private bool listening;
-
     void Awake() {
-        if (this.listening) {
-            return;
-        }
-        this.listening = true;
         if (this.allLeaderboardsButton != null) this.allLeaderboardsButton.onClick.AddListener(this.ShowLeaderboards);
         if (this.closeButton != null) this.closeButton.onClick.AddListener(this.Close);
         if (this.challengeRaceButtons != null) {

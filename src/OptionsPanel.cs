@@ -19,7 +19,6 @@ public class OptionsPanel : MonoBehaviour {
     public Toggle kmhToggle;
     public Toggle mphToggle;
 
-    private bool listening;
     private bool refreshing;
 
     void Awake() {
@@ -97,10 +96,6 @@ public class OptionsPanel : MonoBehaviour {
     #endregion
 
     private void Listen() {
-        if (this.listening) {
-            return;
-        }
-        this.listening = true;
         if (this.graphicsQualityToggle != null) this.graphicsQualityToggle.onValueChanged.AddListener(this.OnGraphicsQualityToggle);
         if (this.fogToggle != null) this.fogToggle.onValueChanged.AddListener(this.OnFogToggle);
         if (this.shadowsToggle != null) this.shadowsToggle.onValueChanged.AddListener(this.OnShadowsToggle);

@@ -11,13 +11,7 @@ public class RateUsModal : MonoBehaviour {
     public Button laterButton;
     public UnityEvent onRateNow = new UnityEvent();
 
-    private bool listening;
-
     void Awake() {
-        if (this.listening) {
-            return;
-        }
-        this.listening = true;
         if (this.rateNowButton != null) this.rateNowButton.onClick.AddListener(this.RateNow);
         if (this.laterButton != null) this.laterButton.onClick.AddListener(this.Later);
     }

@@ -15,24 +15,8 @@ public class RewardedVideoButton : MonoBehaviour {
 
     public RewardedVideoButtonEvent onRewardedVideoEvent = new RewardedVideoButtonEvent();
 
-    private Button button;
-
     void Awake() {
-        this.ListenToButton();
-    }
-
-    void Start() {
-        this.ListenToButton();
-    }
-
-    private void ListenToButton() {
-        if (this.button != null) {
-            return;
-        }
-        this.button = this.GetComponent<Button>();
-        if (this.button != null) {
-            this.button.onClick.AddListener(this.OnClick);
-        }
+        this.GetComponent<Button>().onClick.AddListener(this.OnClick);
     }
 
     public void OnClick() {
