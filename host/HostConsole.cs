@@ -192,6 +192,7 @@ namespace Host
                     if (w.Length < 3 || !TryFloat(w[1], out throttle) || !TryFloat(w[2], out steer)) return "usage: drive THROTTLE STEER";
                     ETCInput.SetAxisValue("Vertical", Mathf.Clamp(throttle, -1f, 1f));
                     ETCInput.SetAxisValue("Horizontal", Mathf.Clamp(steer, -1f, 1f));
+                    ETCInput.SetAxisValue("HorizontalButtons", Mathf.Clamp(steer, -1f, 1f)); // the steering buttons' axis
                     break;
                 }
                 default:
