@@ -43,6 +43,7 @@ public class GarageTests : IDisposable
         h.Execute("click PlayPoliceButton");
         Assert.Contains("not interactable", h.Execute("click PlayButton"));
         h.Execute("click GiftVideoButton");
+        h.Execute("wait 1");
         h.Execute("click PlayButton");
         Assert.Equal("GameScene", SceneManager.GetActiveScene().name);
         Assert.Equal(AppConst.GameMode.Police, GameScene.gameMode);
@@ -66,6 +67,7 @@ public class GarageTests : IDisposable
         var h = Garage(2000, () => { PlayerPrefsObject.rewardedVideoGiftCarCnt(2); PlayerPrefsObject.lastShareGift(T); });
         Assert.Contains("+ body Sedan", h.Execute("click GiftButton"));
         h.Execute("click GiftVideoButton");
+        h.Execute("wait 1");
         Assert.True(Unlocked("Sedan"));
         Assert.Equal(3, PlayerPrefsObject.rewardedVideoGiftCarCnt());
         Assert.Contains("not interactable", h.Execute("click GiftButton"));
@@ -96,7 +98,8 @@ public class GarageTests : IDisposable
     public void TheDailyRewardComesOncePerDayAndGrows()
     {
         var h = Garage(0);
-        Assert.Contains("+ text CreditsText: 1,000", h.Execute("click DailyVideoButton"));
+        h.Execute("click DailyVideoButton");
+        Assert.Contains("+ text CreditsText: 1,000", h.Execute("wait 1"));
         Assert.Contains("not interactable", h.Execute("click DailyVideoButton"));
 
         Func<int, string> claimAfter = hours =>
@@ -104,7 +107,7 @@ public class GarageTests : IDisposable
             SetClock(T.AddHours(hours));
             h.Execute("click CancelButton");
             h.Execute("click GarageButton");
-            return h.Execute("click DailyVideoButton");
+            return h.Execute("click DailyVideoButton") + h.Execute("wait 1");
         };
         Assert.Contains("not interactable", claimAfter(23));
         Assert.Contains("+ text CreditsText: 2,100", claimAfter(25));

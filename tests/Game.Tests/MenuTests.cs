@@ -62,8 +62,11 @@ public class MenuTests
         Assert.False(AdManager.disabledAds);
         Advertisement.nextShowResult = ShowResult.Skipped;
         h.Execute("click RemoveAdsButton");
+        h.Execute("wait 1");
         Assert.False(AdManager.disabledAds);
         h.Execute("click RemoveAdsButton");
+        Assert.False(AdManager.disabledAds);
+        h.Execute("wait 1");
         Assert.True(AdManager.disabledAds);
     }
 }

@@ -1,5 +1,7 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): an ad service; ads are ready and a shown ad reports Finished.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): an ad service; ads are ready and a shown ad plays for
+// playSeconds of game time, then reports Finished.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine.Advertisements
@@ -20,11 +22,26 @@ namespace UnityEngine.Advertisements
         public static void Initialize(string gameId, bool testMode) { isInitialized = true; }
         public static bool IsReady(string placementId) { return true; }
 
+        public static float playSeconds = 0.5f;
+        static Player player;
+        class Player : MonoBehaviour { }
+
         public static void Show(string placementId, ShowOptions showOptions)
         {
             ShowResult result = nextShowResult ?? ShowResult.Finished;
             nextShowResult = null;
             shown.Add(placementId);
+            if (player == null)
+            {
+                player = new GameObject("AdPlayer").AddComponent<Player>();
+                Object.DontDestroyOnLoad(player.gameObject);
+            }
+            player.StartCoroutine(Play(placementId, result, showOptions));
+        }
+
+        static IEnumerator Play(string placementId, ShowResult result, ShowOptions showOptions)
+        {
+            yield return new WaitForSeconds(playSeconds);
             Debug.Log("Advertisement.Show " + placementId + ": " + result);
             if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(result);
         }
