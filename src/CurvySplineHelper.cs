@@ -39,4 +39,13 @@ public static class CurvySplineHelper
 
         return angle;
     }
+
+    /// <summary>
+    /// The point distance metres along the spline past the point nearest position (a negative
+    /// distance looks back).
+    /// </summary>
+    public static Vector3 PointAhead(this CurvySpline spline, Vector3 position, float distance)
+    {
+        return spline.Interpolate(spline.GetNearestPointTF(position) + distance / Mathf.Max(1f, spline.Length));
+    }
 }

@@ -67,4 +67,14 @@ public static class MathHelper
 
         return Mathf.RoundToInt(value * 100f / total);
     }
+
+    /// <summary>
+    /// The steer input (-1..1) that turns a car toward point: the point's angle off the car's
+    /// forward over the car's largest steer angle.
+    /// </summary>
+    public static float SteerTowards(Transform car, Vector3 point, float maxSteerAngle)
+    {
+        Vector3 local = car.InverseTransformPoint(point);
+        return Mathf.Clamp(Mathf.Atan2(local.x, local.z) * Mathf.Rad2Deg / maxSteerAngle, -1f, 1f);
+    }
 }

@@ -71,7 +71,7 @@ public class Radar : MonoBehaviour {
         float k = this.radius / this.range;
         float x = offset.x * k;
         float y = offset.z * k;
-        float length = MathF.Sqrt(x * x + y * y);
+        float length = Mathf.Sqrt(x * x + y * y);
         if (length > this.radius) {
             x *= this.radius / length;
             y *= this.radius / length;

@@ -51,9 +51,8 @@ public class VehicleNetworkTestAI : MonoBehaviour {
             this.controller.forceCurveShape = this.forceCurveShape;
         }
         // Steers toward the spline point lookAhead metres past the nearest one, at cruise speed.
-        float tf = this.spline.GetNearestPointTF(this.transform.position);
-        Vector3 local = this.transform.InverseTransformPoint(this.spline.Interpolate(tf + this.lookAhead / Mathf.Max(1f, this.spline.Length)));
-        float steer = Mathf.Clamp((float)System.Math.Atan2(local.x, local.z) * Mathf.Rad2Deg / this.controller.maxSteerAngle, -1f, 1f);
+        Vector3 point = this.spline.PointAhead(this.transform.position, this.lookAhead);
+        float steer = MathHelper.SteerTowards(this.transform, point, this.controller.maxSteerAngle);
         this.controller.steerInput = steer;
         this.controller.throttleInput = this.controller.speed < this.cruiseSpeed * (1f - 0.5f * Mathf.Abs(steer)) ? 1f : 0f;
         this.controller.brakeInput = 0;

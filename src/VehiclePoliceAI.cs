@@ -65,8 +65,7 @@ public class VehiclePoliceAI : MonoBehaviour {
             return;
         }
         if (this.policeState == State.Patrol && this.patrolCircuit != null) {
-            float tf = this.patrolCircuit.GetNearestPointTF(this.transform.position);
-            this.Drive(this.patrolCircuit.Interpolate(tf + this.lookAhead / Mathf.Max(1f, this.patrolCircuit.Length)), this.patrolSpeed);
+            this.Drive(this.patrolCircuit.PointAhead(this.transform.position, this.lookAhead), this.patrolSpeed);
         } else if (this.policeState == State.Chase && this.target != null) {
             // Aims at the target's side that this car is on; the speed falls to 0 at stopDistance.
             // The top speed grows with the level's force curve shape (0.5 to 1 of the car's).
@@ -80,8 +79,7 @@ public class VehiclePoliceAI : MonoBehaviour {
     }
 
     private void Drive(Vector3 point, float speed) {
-        Vector3 local = this.transform.InverseTransformPoint(point);
-        this.controller.steerInput = Mathf.Clamp((float)System.Math.Atan2(local.x, local.z) * Mathf.Rad2Deg / this.controller.maxSteerAngle, -1f, 1f);
+        this.controller.steerInput = MathHelper.SteerTowards(this.transform, point, this.controller.maxSteerAngle);
         float v = this.controller.speed;
         this.controller.throttleInput = Mathf.Clamp01((speed - v) * 0.5f);
         this.controller.brakeInput = Mathf.Clamp01((v - speed) * 0.5f);

@@ -48,13 +48,13 @@ public class VehicleRaceDriverAI : MonoBehaviour {
             this.target.position = aim;
         }
         Vector3 local = this.transform.InverseTransformPoint(aim);
-        float steer = (float)System.Math.Atan(2f * this.controller.wheelbase * local.x / Mathf.Max(1f, local.sqrMagnitude)) * Mathf.Rad2Deg;
+        float steer = Mathf.Atan(2f * this.controller.wheelbase * local.x / Mathf.Max(1f, local.sqrMagnitude)) * Mathf.Rad2Deg;
         this.controller.steerInput = Mathf.Clamp(steer / this.controller.maxSteerAngle, -1f, 1f);
 
         // The bend over three look-aheads gives its radius, and the grip the fastest speed round it.
         float bend = Vector3.Angle(this.spline.GetTangent(tf), this.spline.GetTangent(tf + 3f * step)) * Mathf.Deg2Rad;
         float radius = bend > 0.01f ? 3f * Mathf.Abs(step) * this.spline.Length / bend : 1e4f;
-        bool fast = this.controller.speed > 0.9f * (float)System.Math.Sqrt(this.controller.tireFriction * 9.81f * radius);
+        bool fast = this.controller.speed > 0.9f * Mathf.Sqrt(this.controller.tireFriction * 9.81f * radius);
         this.controller.throttleInput = fast ? 0f : 1f;
         this.controller.brakeInput = fast ? 0.3f : 0f;
     }

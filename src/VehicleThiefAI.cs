@@ -79,8 +79,7 @@ public class VehicleThiefAI : MonoBehaviour {
         if (!this.spline.Closed && ((tf >= 1f && this.direction > 0) || (tf <= 0f && this.direction < 0))) {
             this.direction = -this.direction;
         }
-        Vector3 local = this.transform.InverseTransformPoint(this.spline.Interpolate(tf + this.direction * this.lookAhead / length));
-        float steer = Mathf.Clamp(MathF.Atan2(local.x, local.z) * Mathf.Rad2Deg / this.controller.maxSteerAngle, -1f, 1f);
+        float steer = MathHelper.SteerTowards(this.transform, this.spline.Interpolate(tf + this.direction * this.lookAhead / length), this.controller.maxSteerAngle);
         float speed = (this.thiefState == State.Escaping ? this.escapeSpeed : this.cruiseSpeed) * (1f - 0.5f * Mathf.Abs(steer));
         this.controller.steerInput = steer;
         this.controller.throttleInput = this.controller.speed < speed ? 1f : 0f;
