@@ -18,11 +18,6 @@ public static class MathHelper
     public const string abbreviation_Km = "km";
     public const string abbreviation_mi = "mi";
 
-    /// <summary>
-    /// When false, SeedRandom leaves UnityEngine.Random's sequence alone (repeatable runs).
-    /// </summary>
-    public static bool seedFromClock = true;
-
     private static int seedCount;
 
     /// <summary>
@@ -31,9 +26,6 @@ public static class MathHelper
     /// </summary>
     public static void SeedRandom()
     {
-        if (!seedFromClock)
-            return;
-
         seedCount++;
         long ticks = DateTime.Now.Ticks;
         UnityEngine.Random.InitState((int)(ticks ^ (ticks >> 32)) ^ (seedCount * 7919));
