@@ -2,6 +2,7 @@
 using EVP;
 using FluffyUnderware.Curvy;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Host
@@ -48,7 +49,10 @@ namespace Host
             g.creditsInfoText = Build.Text("CreditsInfoText", canvas, "");
             Button exit = Build.Button("ExitButton", canvas, "Exit", g.gameManager.Exit);
             Build.Button("CameraButton", canvas, "Camera", g.input.ChangeCamera);
-            Build.Button("RearViewButton", canvas, "Rear view", g.input.RearViewPress);
+            // Rear view while held: an event trigger raises the press on pointer down and the release on pointer up.
+            EventTrigger rearView = Build.Button("RearViewButton", canvas, "Rear view").gameObject.AddComponent<EventTrigger>();
+            rearView.triggers.Add(Trigger(EventTriggerType.PointerDown, g.input.RearViewPress));
+            rearView.triggers.Add(Trigger(EventTriggerType.PointerUp, g.input.RearViewUp));
             // In-game options: steering and units through Gameplay; OptionsPanel switches the unit toggles.
             OptionsPanel options = Build.Panel("OptionsPanel", canvas, false).gameObject.AddComponent<OptionsPanel>();
             Build.Dropdown("SteeringModeDropdown", options.transform, System.Enum.GetNames(typeof(VehicleETCInput.SteeringMode)), g.SetSteeringMode)
@@ -81,11 +85,15 @@ namespace Host
             g.map.container = Build.Ui("MapMarkers", g.mapPanel);
             g.radar = Build.Panel("RadarPanel", canvas).gameObject.AddComponent<Radar>();
             g.radar.markerPrefab = g.driverCarMarker;
-            // Multiplayer (the radar shows in a room): pause, leave the room, server time; one support logger.
-            Build.Toggle("PauseToggle", g.radar.transform, "Pause", false, g.OnPaused);
-            Build.Button("LeaveRoomButton", g.radar.transform, "Leave room", () => PhotonNetwork.LeaveRoom());
-            Build.Button("TestNetworkButton", g.radar.transform, "Test network", g.SwitchTestNetwork);
-            g.radar.gameObject.AddComponent<ServerTime>();
+            // Multiplayer's room controls (pause, leave the room, test network, server time) show while the
+            // Photon manager, which only multiplayer keeps, is in a room; one support logger.
+            RectTransform room = Build.Panel("RoomPanel", canvas, false);
+            g.photonManager.onLocalJoinedRoom += joined => room.gameObject.SetActive(joined);
+            g.photonManager.onLocalLeftRoom += left => room.gameObject.SetActive(false);
+            Build.Toggle("PauseToggle", room, "Pause", false, g.OnPaused);
+            Build.Button("LeaveRoomButton", room, "Leave room", () => PhotonNetwork.LeaveRoom());
+            Build.Button("TestNetworkButton", room, "Test network", g.SwitchTestNetwork);
+            room.gameObject.AddComponent<ServerTime>();
             g.photonManager.gameObject.AddComponent<SupportLogger>();
 
             g.thiefCountsPanel = Build.Panel("ThiefCountsPanel", canvas);
@@ -174,6 +182,13 @@ namespace Host
             }
 
             g.collectableGroups = new[] { Coins("GoldCollectables", -20f, g.GoldCollectablesGroup_OnPickUp), Coins("SilverCollectables", 20f, g.SilverCollectablesGroup_OnPickUp) };
+        }
+
+        static EventTrigger.Entry Trigger(EventTriggerType id, UnityEngine.Events.UnityAction action)
+        {
+            EventTrigger.Entry entry = new EventTrigger.Entry { eventID = id };
+            entry.callback.AddListener(data => action());
+            return entry;
         }
 
         /// <summary>A closed spline through the points; each control point faces the next.</summary>

@@ -280,15 +280,39 @@ public class Car : MonoBehaviour {
     #region Camera
     public void OnCameraChanged(VehicleCameraController.Mode mode) {
         this.cameraMode = mode;
-        this.rearView = false;
+        this.RestoreCurrentCamera();
     }
 
+    /// <summary>
+    /// Until RestoreCurrentCamera, the input's camera looks backwards from above the car and its
+    /// controller stops following.
+    /// </summary>
     public void RearViewCamera() {
-        this.rearView = true;
+        this.rearView = this.input != null && this.input.cameraController != null;
+        if (this.rearView) {
+            this.input.cameraController.enabled = false;
+        }
     }
 
+    /// <summary>
+    /// Ends the rear view: the controller follows again in the current camera mode.
+    /// </summary>
     public void RestoreCurrentCamera() {
+        if (this.rearView) {
+            VehicleCameraController view = this.input.cameraController;
+            view.enabled = true;
+            view.mode = this.cameraMode;
+            view.ResetCamera();
+        }
         this.rearView = false;
+    }
+
+    void LateUpdate() {
+        if (this.rearView) {
+            Transform view = this.input.cameraController.transform;
+            view.position = this.transform.position + Vector3.up * 1.5f;
+            view.rotation = Quaternion.LookRotation(-this.transform.forward);
+        }
     }
     #endregion
 }
