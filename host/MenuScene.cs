@@ -68,9 +68,9 @@ namespace Host
             menu.rateUsModal = rateUs;
 
             social.rateUs = Build.Button("SocialRateUsButton", socialT, "Rate us", social.RateUs_OnBeforeClick, rateUs.RateNow).GetComponent<RectTransform>();
-            social.contactUs = Build.Button("ContactUsButton", socialT, "Contact us", social.ContactUs_OnBeforeClick).GetComponent<RectTransform>();
-            Build.Button("FacebookButton", socialT, "Facebook", social.Facebook_OnBeforeClick);
-            Build.Button("YouTubeButton", socialT, "YouTube", social.YouTube_OnBeforeClick);
+            social.contactUs = Build.Button("ContactUsButton", socialT, "Contact us", social.ContactUs_OnBeforeClick, () => CommonHelper.OpenURL("mailto:contact@example.com")).GetComponent<RectTransform>();
+            Build.Button("FacebookButton", socialT, "Facebook", social.Facebook_OnBeforeClick, () => CommonHelper.OpenURL("https://www.facebook.com/example"));
+            Build.Button("YouTubeButton", socialT, "YouTube", social.YouTube_OnBeforeClick, () => CommonHelper.OpenURL("https://www.youtube.com/@example"));
 
             // Options panel: steering mode, units, graphics toggles (its component listens to its toggles).
             Transform optionsT = Build.Panel("OptionsPanel", canvas);
@@ -82,8 +82,7 @@ namespace Host
             options.mphToggle = Build.Toggle("MphToggle", optionsT, "MPH", false, options.OnMphToggle);
             options.mphToggle.gameObject.AddComponent<UnitUI>().unit = MathHelper.Unit.Mph;
             options.graphicsQualityToggle = Build.Toggle("GraphicsQualityToggle", optionsT, "Graphics", true);
-            MenuTooltip qualityTip = Tooltip("GraphicsQualityTooltip", optionsT, "");
-            options.graphicsQualityTooltipText = qualityTip.content.GetComponent<Text>();
+            options.graphicsQualityTooltipText = Build.Text("GraphicsQualityText", optionsT, "");
             options.fogToggle = Build.Toggle("FogToggle", optionsT, "Fog", true);
             options.shadowsToggle = Build.Toggle("ShadowsToggle", optionsT, "Shadows", true);
             options.mapToggle = Build.Toggle("MapToggle", optionsT, "Map", true);

@@ -34,8 +34,12 @@ public class OptionsPanel : MonoBehaviour {
         this.Refresh();
     }
 
+    /// <summary>
+    /// Also refreshes, so that closing the panel on a start applies the saved fog and shadows.
+    /// </summary>
     public void Close() {
         GameObjectHelper.Activate(this, false);
+        this.Refresh();
     }
 
     /// <summary>
@@ -104,7 +108,8 @@ public class OptionsPanel : MonoBehaviour {
     }
 
     /// <summary>
-    /// Puts the saved values on the toggles without saving them again.
+    /// Puts the saved values on the toggles without saving them again, and applies the saved fog
+    /// and shadows.
     /// </summary>
     private void Refresh() {
         this.refreshing = true;
@@ -114,6 +119,8 @@ public class OptionsPanel : MonoBehaviour {
         if (this.mapToggle != null) this.mapToggle.isOn = PlayerPrefsObject.enableMap();
         if (this.gaugeToggle != null) this.gaugeToggle.isOn = PlayerPrefsObject.enableGauge();
         this.refreshing = false;
+        AppSettingsHelper.fog = PlayerPrefsObject.enableFog();
+        AppSettingsHelper.SetShadows(PlayerPrefsObject.enableShadows());
         this.UpdateGraphicsQualityToggleTooltip();
     }
 }

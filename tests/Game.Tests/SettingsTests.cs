@@ -26,7 +26,7 @@ public class SettingsTests
         h.Execute("toggle GaugeToggle off");
         h.Execute("toggle GraphicsQualityToggle off");
         Assert.False(RenderSettings.fog);
-        Assert.Equal("Low quality", HostConsole.FindObject("GraphicsQualityTooltipText").GetComponent<Text>().text);
+        Assert.Equal("Low quality", HostConsole.FindObject("GraphicsQualityText").GetComponent<Text>().text);
 
         SceneManager.LoadScene("MenuScene");
         Engine.Frame();
