@@ -46,6 +46,8 @@ namespace Host
                 string output = console.Execute(line);
                 if (output.Length > 0) Console.WriteLine(output);
             }
+            // Leaving the app (quit or the end of input) pauses it, as a phone does; a game that quit itself already saved.
+            if (!Engine.quitRequested) Engine.Pause(true);
             PlayerPrefs.Save();
             return 0;
         }
