@@ -171,6 +171,8 @@ namespace Host
                 race.sceneName = "RaceTrack" + (i + 1);
                 race.price = 100 * (i + 1);
                 race.laps = 2 + i;
+                // The third race runs anticlockwise; Scenes.all builds RaceTrack3 for it.
+                race.direction = i == 2 ? -1 : 1;
                 race.raceHUD = hud;
                 race.mapMarker = race.gameObject.AddComponent<MapMarker>();
                 race.trigger = Build.Add<ChallengeTrigger>("ChallengeTrigger" + (i + 1), race.transform);

@@ -14,9 +14,10 @@ namespace Host
             { "MenuScene", MenuSceneBuilder.BuildScene },
             { "GarageScene", GarageSceneBuilder.BuildScene },
             { "GameScene", GameSceneBuilder.BuildScene },
-            { "RaceTrack1", RaceSceneBuilder.BuildScene },
-            { "RaceTrack2", RaceSceneBuilder.BuildScene },
-            { "RaceTrack3", RaceSceneBuilder.BuildScene },
+            // Each race track runs in its ChallengeRace's direction (GameSceneBuilder).
+            { "RaceTrack1", () => RaceSceneBuilder.BuildScene(1) },
+            { "RaceTrack2", () => RaceSceneBuilder.BuildScene(1) },
+            { "RaceTrack3", () => RaceSceneBuilder.BuildScene(-1) },
             { "CityScene", CitySceneBuilder.BuildScene },
             { "TestScene", TestSceneBuilder.BuildScene },
         };

@@ -9,15 +9,15 @@ public class ChallengeTests
     ChallengeManager cm;
     ChallengeRace race;
 
-    // Challenge mode; the car is put in the first challenge's trigger, which shows its panel.
-    void Enter(int credits = 2000)
+    // Challenge mode; the car is put in a challenge's trigger (the first by default), which shows its panel.
+    void Enter(int credits = 2000, int index = 0)
     {
         Fresh.Start();
         h = HostConsole.Open("MenuScene", () => PlayerPrefsObject.credits(credits));
         h.Execute("click PlayChallengeButton");
         h.Execute("wait 2");
         cm = Object.FindObjectOfType<ChallengeManager>();
-        cm.gameplay.playerCar.transform.position = GameSceneBuilder.challengePositions[0];
+        cm.gameplay.playerCar.transform.position = GameSceneBuilder.challengePositions[index];
         Assert.Contains("+ panel ChallengePanel", h.Execute("frames 2"));
         race = (ChallengeRace)cm.active;
     }
@@ -36,21 +36,11 @@ public class ChallengeTests
             int credits = 2000 - race.leveledPrice + race.leveledReward;
             RaceController rc = Object.FindObjectOfType<RaceController>();
             Assert.Equal(6, rc.raceDrivers.Count);
-            // The player's car is driven round by a race AI with more grip than the opponents.
             Car car = cm.gameplay.playerCar;
-            VehicleRaceDriverAI ai = car.gameObject.AddComponent<VehicleRaceDriverAI>();
-            ai.spline = rc.track;
-            ai.overrideControllerSetup = true;
-            ai.tireFriction = 4f;
-            rc.onRaceStart.AddListener(ai.StartAI);
-            cm.gameplay.input.enabled = false;
-            StringBuilder log = new StringBuilder();
-            for (int s = 0; s < 60 && rc.raceState != RaceController.RaceState.Finish; s++) log.AppendLine(h.Execute("wait 1"));
+            string log = RaceToTheFinish(rc);
             foreach (string text in new[] { "RaceMessageText: 3", "RaceMessageText: 2", "RaceMessageText: 1", "RaceElapsedLapsText: L01", "PlayerPositionText: P01", "RaceMessageText: Race Finished", "FinalRewardText: You have earned " + race.leveledReward.ToString("N0") })
-                Assert.Contains(text, log.ToString());
+                Assert.Contains(text, log);
             RaceDriver player = rc.playerRaceDriver;
-            Assert.Equal(1, player.finalPosition);
-            Assert.All(rc.raceDrivers, d => Assert.Equal(RaceDriver.DriverState.Finish, d.driverState));
 
             cm.gameplay.input.enabled = true;
             h.Execute("click ChallengeExitButton");
@@ -66,6 +56,41 @@ public class ChallengeTests
             Assert.Empty(Engine.errors);
         }
         finally { GameSettings.creditsByEach10Km = perKm; }
+    }
+
+    [Fact]
+    public void TheThirdRaceRunsAnticlockwiseFromItsGridAndCountsItsLaps()
+    {
+        Enter(2000, 2);
+        race.laps = 2;
+        h.Execute("click ChallengeCreditsButton");
+        h.Execute("wait 3");
+        RaceController rc = Object.FindObjectOfType<RaceController>();
+        Assert.Equal(-1, rc.direction);
+        // The player's car starts east of the line heading west.
+        Transform car = cm.gameplay.playerCar.transform;
+        Assert.True(car.position.x > 0f && car.forward.x < 0f);
+        string log = RaceToTheFinish(rc);
+        foreach (string text in new[] { "RaceElapsedLapsText: L01", "RaceElapsedLapsText: L02", "RaceMessageText: Race Finished", "FinalRewardText: You have earned " + race.leveledReward.ToString("N0") })
+            Assert.Contains(text, log);
+    }
+
+    // The player's car is driven round in the race's direction by a race AI with more grip than the opponents,
+    // until all finish with the player first; returns what the host printed.
+    string RaceToTheFinish(RaceController rc)
+    {
+        VehicleRaceDriverAI ai = cm.gameplay.playerCar.gameObject.AddComponent<VehicleRaceDriverAI>();
+        ai.spline = rc.track;
+        ai.direction = rc.direction;
+        ai.overrideControllerSetup = true;
+        ai.tireFriction = 4f;
+        rc.onRaceStart.AddListener(ai.StartAI);
+        cm.gameplay.input.enabled = false;
+        StringBuilder log = new StringBuilder();
+        for (int s = 0; s < 90 && rc.raceState != RaceController.RaceState.Finish; s++) log.AppendLine(h.Execute("wait 1"));
+        Assert.Equal(1, rc.playerRaceDriver.finalPosition);
+        Assert.All(rc.raceDrivers, d => Assert.Equal(RaceDriver.DriverState.Finish, d.driverState));
+        return log.ToString();
     }
 
     [Fact]
