@@ -67,12 +67,14 @@ public class VehiclePoliceAI : MonoBehaviour {
         if (this.policeState == State.Patrol && this.patrolCircuit != null) {
             this.Drive(this.patrolCircuit.PointAhead(this.transform.position, this.lookAhead), this.patrolSpeed);
         } else if (this.policeState == State.Chase && this.target != null) {
-            // Aims at the target's side that this car is on; the speed falls to 0 at stopDistance.
+            // Aims at the target's side that this car is on; the speed falls to 0 at stopDistance and is
+            // capped so that braking at half the car's deceleration (the brake ramps in) still stops it there.
             // The top speed grows with the level's force curve shape (0.5 to 1 of the car's).
             float side = Vector3.Dot(this.transform.position - this.target.position, this.target.right) < 0 ? -3f : 3f;
             Vector3 point = this.target.position + this.target.right * side;
-            float distance = Vector3.Distance(this.transform.position, point);
-            this.Drive(point, Mathf.Clamp((distance - this.stopDistance) * 2f, 0f, this.controller.maxSpeedForward * this.forceCurveShape));
+            float gap = Vector3.Distance(this.transform.position, point) - this.stopDistance;
+            float decel = 0.5f * Mathf.Min(this.controller.maxBrakeForce / this.controller.cachedRigidbody.mass, this.controller.tireFriction * 9.81f);
+            this.Drive(point, Mathf.Clamp(Mathf.Min(gap * 2f, Mathf.Sqrt(2f * decel * Mathf.Max(gap, 0f))), 0f, this.controller.maxSpeedForward * this.forceCurveShape));
         } else {
             this.Drive(this.transform.position + this.transform.forward, 0f);
         }

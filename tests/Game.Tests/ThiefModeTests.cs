@@ -140,4 +140,19 @@ public class ThiefModeTests
         Assert.Equal(Gameplay.ThiefModeState.Free, g.thiefModeState);
         Assert.False(g.isInInfregement);
     }
+
+    [Fact]
+    public void APoliceCarChasingAtSpeedStopsBesideTheStoppedPlayerAndTheCatchFollows()
+    {
+        Start();
+        Touch();
+        Put(g.playerCar, new Vector3(0f, 0.4f, 100f));
+        Put(police[1], new Vector3(-60f, 0.4f, 100f), 26f);
+        police[1].policeAI.policeState = VehiclePoliceAI.State.Chase;
+        h.Execute("wait 5");
+        Assert.InRange(Vector3.Distance(police[1].transform.position, g.playerCar.transform.position), 3f, 10f);
+        Assert.True(police[1].controller.speed < 1f);
+        h.Execute("wait 2");
+        Assert.True(g.catchingPanel.gameObject.activeSelf);
+    }
 }
