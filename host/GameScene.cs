@@ -12,6 +12,8 @@ namespace Host
         // The spawn is at the origin facing +z: the patrol circuit crosses z 80..150, the main spline z 200,
         // the first challenge trigger sits at z 250.
         public static readonly Vector3[] challengePositions = { new Vector3(0f, 0f, 250f), new Vector3(150f, 0f, -150f), new Vector3(-150f, 0f, -150f) };
+        // Each race's direction (1 clockwise, -1 anticlockwise); Scenes.all builds its RaceTrack scene for it.
+        public static readonly int[] raceDirections = { 1, 1, -1 };
 
         public static void BuildScene()
         {
@@ -171,8 +173,7 @@ namespace Host
                 race.sceneName = "RaceTrack" + (i + 1);
                 race.price = 100 * (i + 1);
                 race.laps = 2 + i;
-                // The third race runs anticlockwise; Scenes.all builds RaceTrack3 for it.
-                race.direction = i == 2 ? -1 : 1;
+                race.direction = raceDirections[i];
                 race.raceHUD = hud;
                 race.mapMarker = race.gameObject.AddComponent<MapMarker>();
                 race.trigger = Build.Add<ChallengeTrigger>("ChallengeTrigger" + (i + 1), race.transform);

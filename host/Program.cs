@@ -14,10 +14,9 @@ namespace Host
             { "MenuScene", MenuSceneBuilder.BuildScene },
             { "GarageScene", GarageSceneBuilder.BuildScene },
             { "GameScene", GameSceneBuilder.BuildScene },
-            // Each race track runs in its ChallengeRace's direction (GameSceneBuilder).
-            { "RaceTrack1", () => RaceSceneBuilder.BuildScene(1) },
-            { "RaceTrack2", () => RaceSceneBuilder.BuildScene(1) },
-            { "RaceTrack3", () => RaceSceneBuilder.BuildScene(-1) },
+            { "RaceTrack1", () => RaceSceneBuilder.BuildScene(GameSceneBuilder.raceDirections[0]) },
+            { "RaceTrack2", () => RaceSceneBuilder.BuildScene(GameSceneBuilder.raceDirections[1]) },
+            { "RaceTrack3", () => RaceSceneBuilder.BuildScene(GameSceneBuilder.raceDirections[2]) },
             { "CityScene", CitySceneBuilder.BuildScene },
             { "TestScene", TestSceneBuilder.BuildScene },
         };
