@@ -391,6 +391,8 @@ public class Gameplay : MonoBehaviour
     {
         if (paused)
             SavePlayerPrefs();
+        else
+            savedPlayerPrefs = false;
     }
     #endregion
 
@@ -1375,8 +1377,8 @@ public class Gameplay : MonoBehaviour
     }
 
     /// <summary>
-    /// Both the unload of GameScene and an app pause call this; the flag makes every second call a
-    /// no-op, so a pause followed by an unload saves only once.
+    /// Both the unload of GameScene and an app pause call this; the flag makes the call after a
+    /// pause a no-op until the app resumes, so a pause followed by an unload saves only once.
     /// </summary>
     private void SavePlayerPrefs()
     {

@@ -75,6 +75,9 @@ public class DrivingTests
     {
         var h = Drive();
         h.Execute("wait 1");
+        // A pause saves; after the resume, what is earned is saved again on leaving.
+        Engine.Pause(true);
+        Engine.Pause(false);
         Gameplay g = Game;
         g.playerCar.transform.position = GameObject.Find("GoldCollectablesCoin0").transform.position;
         h.Execute("frames 2");
