@@ -34,10 +34,10 @@ public class ScheduledRewardButton : MonoBehaviour
     {
         get
         {
-            // Strictly greater than. With the minDateTime default, the first claim is always
-            // allowed.
+            // Strictly greater than. With the minDateTime default, the first claim is allowed
+            // unless the limit is 0; no claim is allowed once count reaches the limit.
             var totalHours = (AppManager.now - lastDate).TotalHours;
-            return totalHours > hours;
+            return totalHours > hours && count < limit;
         }
     }
 

@@ -112,5 +112,9 @@ public class GarageTests : IDisposable
         Assert.Contains("not interactable", claimAfter(23));
         Assert.Contains("+ text CreditsText: 2,100", claimAfter(25));
         Assert.Equal("8", GameObject.Find("DailyVideoRemainingText").GetComponent<Text>().text);
+
+        // Once the claims reach the limit (10), none comes however long the wait.
+        PlayerPrefs.SetInt("DailyVideoCount", 10);
+        Assert.Contains("not interactable", claimAfter(50));
     }
 }
