@@ -76,6 +76,7 @@ public class TrafficLights : MonoBehaviour
                 average = minBrightness + halfAmplitude;
                 foreach (LensFlare l in yellowLights)
                 {
+                    l.enabled = true;
                     if (startFirst)
                     {
                         l.brightness = average + Mathf.Sin(Time.time * speed) * halfAmplitude;

@@ -99,6 +99,20 @@ public class DrivingTests
     }
 
     [Fact]
+    public void TrafficLightsSwitchedOffAndBackToFlashingShowAgain()
+    {
+        var h = Drive();
+        h.Execute("wait 1");
+        TrafficLights lights = Object.FindObjectOfType<TrafficLights>();
+        lights.mode = TrafficLights.Mode.Off;
+        h.Execute("frames 1");
+        Assert.False(lights.yellowLights[0].enabled);
+        lights.mode = TrafficLights.Mode.IntermitentYellow;
+        h.Execute("frames 1");
+        Assert.True(lights.yellowLights[0].enabled);
+    }
+
+    [Fact]
     public void ACarLeavingTheBoundsIsStoppedAtTheOriginAndAnythingElseIsDestroyed()
     {
         var h = Drive();
