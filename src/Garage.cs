@@ -749,7 +749,7 @@ public class Garage : MonoBehaviour
         FacebookManager.ShareLink(AppConst.projectData.fb_share_link_url, result =>
         {
             // Disabled while the result is handled so the same share cannot be sent twice;
-            // re-enabled only on failure or cancel.
+            // re-enabled once a failure, a cancel or the unlock is handled.
             giftShareButton.interactable = false;
             if (result.success && !result.cancelled)
             {
@@ -760,6 +760,7 @@ public class Garage : MonoBehaviour
                     PlayerPrefsObject.lastShareGift(AppManager.now);
 
                     UnlockByGifts(false);
+                    giftShareButton.interactable = true;
                 });
             }
             else
