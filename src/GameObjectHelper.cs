@@ -8,6 +8,7 @@ public static class GameObjectHelper
     public static Bounds ComputeBounds(this GameObject go)
     {
         var renderers = go.GetComponentsInChildren<Renderer>();
+        if (renderers.Length == 0) return new Bounds(go.transform.position, Vector3.zero);
 
         var center = Vector3.zero;
 
