@@ -251,7 +251,7 @@ public class Gameplay : MonoBehaviour
 
     private void OnSceneUnloaded(Scene scene)
     {
-        if (scene.name == "GameScene")
+        if (scene.name == GameScene.SCENE_NAME)
         {
             SavePlayerPrefs();
             SceneManager.sceneUnloaded -= OnSceneUnloaded;
@@ -592,7 +592,7 @@ public class Gameplay : MonoBehaviour
     {
         if (thiefCar.thiefAI.thiefState == VehicleThiefAI.State.Escaping)
         {
-            bool results;
+            bool outOfSight;
 
             if (!MathHelper.IsInRadius(thiefCar.transform.position, playerCar.transform.position, thiefCatchingRadius))
             {
@@ -609,7 +609,7 @@ public class Gameplay : MonoBehaviour
                     foreach (var collider in thiefColliders)
                     {
                         // blocked is set when the first hit is one of the thief's own colliders,
-                        // so results is true only when the ray hits something else first or
+                        // so outOfSight is true only when the ray hits something else first or
                         // nothing at all.
                         if (collider == hit.collider)
                         {
@@ -619,12 +619,12 @@ public class Gameplay : MonoBehaviour
                     }
                 }
 
-                results = !blocked;
+                outOfSight = !blocked;
             }
             else
-                results = false;
+                outOfSight = false;
 
-            if (results)
+            if (outOfSight)
             {
                 // Zero means the timer is idle; any frame that fails the check sets it back to
                 // zero, so the thief must stay out for the whole period in a row.
@@ -775,7 +775,7 @@ public class Gameplay : MonoBehaviour
         }
 
         if (playerCar == null)
-            throw new Exception("currentCar == null");
+            throw new Exception("playerCar == null");
 
         if (policeSirenButton != null)
             policeSirenButton.gameObject.SetActive(playerCar.isPoliceCar);
@@ -947,7 +947,7 @@ public class Gameplay : MonoBehaviour
             restoringAfterChase = false;
         }
 
-        bool results = false;
+        bool inInfringement = false;
         if (playerCar.controller.speed > defaultAllowedMaxSpeed)
         {
             // float.MaxValue means the grace timer is idle; visibility is checked only to arm it,
@@ -960,22 +960,22 @@ public class Gameplay : MonoBehaviour
                     {
                         if (timeToReachAllowedMaxSpeedTimeout == float.MaxValue)
                             timeToReachAllowedMaxSpeedTimeout = Time.time + timeToReachAllowedMaxSpeed;
-                        results = true;
+                        inInfringement = true;
                         break;
                     }
                 }
             }
             else
             {
-                results = true;
+                inInfringement = true;
             }
         }
 
         // Slowing down to the allowed speed resets the grace period in full.
-        if (!results)
+        if (!inInfringement)
             timeToReachAllowedMaxSpeedTimeout = float.MaxValue;
 
-        isInInfregement = results;
+        isInInfregement = inInfringement;
 
         // Example with defaults: at 25 m/s seen by a patrol at t=100, the chase starts on the
         // first frame after t=102.
@@ -1298,26 +1298,26 @@ public class Gameplay : MonoBehaviour
                 currentChaseElapsedTime += Time.deltaTime;
         }
 
-        float km_10In_meters;
-        float m_100;
+        float stepMeters;
+        float steps;
         // Zero means not yet set; the first boundary is rounded up from the distance saved so far,
         // so a loaded 12.3 km sets the next payout at 20 km.
         if (next10000m == 0)
         {
-            km_10In_meters = 10 * MathHelper.km2m;
-            m_100 = Mathf.Ceil(totalDistance / km_10In_meters);
-            next10000m = m_100 * km_10In_meters;
+            stepMeters = 10 * MathHelper.km2m;
+            steps = Mathf.Ceil(totalDistance / stepMeters);
+            next10000m = steps * stepMeters;
         }
         else
         {
             if (totalDistance > next10000m)
             {
                 SetCredits(GameSettings.creditsByEach10Km, string.Format("10km, {0}", GameSettings.creditsByEach10Km), creditsPositiveColor);
-                km_10In_meters = 10 * MathHelper.km2m;
+                stepMeters = 10 * MathHelper.km2m;
                 // The next boundary is recomputed from the total, so one large jump past several
                 // boundaries pays only once.
-                m_100 = Mathf.Ceil(totalDistance / km_10In_meters);
-                next10000m = m_100 * km_10In_meters;
+                steps = Mathf.Ceil(totalDistance / stepMeters);
+                next10000m = steps * stepMeters;
             }
         }
 
@@ -1325,18 +1325,18 @@ public class Gameplay : MonoBehaviour
         {
             // Same scheme at 100 m steps; each step adds creditsBy100m silently, which is
             // creditsByEach10Km / 100 rounded down, so 10 km pays it about 100 times.
-            km_10In_meters = 0.1f * MathHelper.km2m;
-            m_100 = Mathf.Ceil(totalDistance / km_10In_meters);
-            next100m = m_100 * km_10In_meters;
+            stepMeters = 0.1f * MathHelper.km2m;
+            steps = Mathf.Ceil(totalDistance / stepMeters);
+            next100m = steps * stepMeters;
         }
         else
         {
             if (totalDistance > next100m)
             {
                 SetCredits(creditsBy100m, null, creditsPositiveColor, false);
-                km_10In_meters = 0.1f * MathHelper.km2m;
-                m_100 = Mathf.Ceil(totalDistance / km_10In_meters);
-                next100m = m_100 * km_10In_meters;
+                stepMeters = 0.1f * MathHelper.km2m;
+                steps = Mathf.Ceil(totalDistance / stepMeters);
+                next100m = steps * stepMeters;
             }
         }
     }
@@ -1344,7 +1344,7 @@ public class Gameplay : MonoBehaviour
     #region Unit
     private void LoadUnit()
     {
-        unit = (MathHelper.Unit)(PlayerPrefsObject.unit() == 0 ? MathHelper.Unit.Kmh : MathHelper.Unit.Mph);
+        unit = PlayerPrefsObject.unit() == 0 ? MathHelper.Unit.Kmh : MathHelper.Unit.Mph;
         unitSpeedLabel = unit == MathHelper.Unit.Kmh ? MathHelper.abbreviation_Kmh : MathHelper.abbreviation_MPH;
         unitLengthLabel = unit == MathHelper.Unit.Kmh ? MathHelper.abbreviation_Km : MathHelper.abbreviation_mi;
         unitSpeedFactor = unit == MathHelper.Unit.Kmh ? 1 : MathHelper.kmh2mph;
@@ -1432,8 +1432,8 @@ public class Gameplay : MonoBehaviour
         if (policeCars == null)
             return;
 
-        Car findClosestPolice = null;
-        float distance = float.MaxValue;
+        Car closestPolice = null;
+        float closestSqrDistance = float.MaxValue;
         foreach (var policeCar in policeCars)
         {
             if (policeCar.policeSiren == null)
@@ -1444,21 +1444,21 @@ public class Gameplay : MonoBehaviour
 
             Vector3 direction = policeCar.policeAI.target.transform.position - policeCar.transform.position;
             // Squared distances are enough to compare, so no square root is taken.
-            if (direction.sqrMagnitude < distance)
+            if (direction.sqrMagnitude < closestSqrDistance)
             {
-                distance = direction.sqrMagnitude;
-                findClosestPolice = policeCar;
+                closestSqrDistance = direction.sqrMagnitude;
+                closestPolice = policeCar;
             }
         }
 
-        if (findClosestPolice != null && lastClosestPolice != findClosestPolice)
+        if (closestPolice != null && lastClosestPolice != closestPolice)
         {
-            lastClosestPolice = findClosestPolice;
+            lastClosestPolice = closestPolice;
             foreach (var policeCar in policeCars)
             {
                 if (policeCar.policeSiren != null)
                 {
-                    if (findClosestPolice != policeCar)
+                    if (closestPolice != policeCar)
                         policeCar.StopPoliceSiren();
                     else
                         policeCar.PlayPoliceSiren();
@@ -1608,19 +1608,19 @@ public class Gameplay : MonoBehaviour
         }
         else if (thiefCar.thiefAI.thiefState == VehicleThiefAI.State.Escaping)
         {
-            bool results;
+            bool healthDepleted;
             if (collisionEnter)
             {
                 // Example: a hit at relative speed 40 removes 0.34 of normalized health, so three
                 // such hits deplete it.
-                results = thiefCar.health.NormalizedDecrease(relativeSpeed * 0.0085f);
+                healthDepleted = thiefCar.health.NormalizedDecrease(relativeSpeed * 0.0085f);
             }
             else
             {
-                results = thiefCar.health.NormalizedDecrease(0.15f * Time.deltaTime);
+                healthDepleted = thiefCar.health.NormalizedDecrease(0.15f * Time.deltaTime);
             }
             thiefStaminiaBar.value = thiefCar.health.currentNormalizedHealth;
-            if (results)
+            if (healthDepleted)
             {
                 // Unhooked before the splash so further contacts cannot show it twice; SetThiefCar
                 // hooks a new thief later.
@@ -1781,7 +1781,7 @@ public class Gameplay : MonoBehaviour
 
     public void OnLeftRoomSplashScreen_TryAgain()
     {
-        SceneManager.LoadScene("GameScene");
+        SceneManager.LoadScene(GameScene.SCENE_NAME);
     }
     #endregion
 
