@@ -310,8 +310,8 @@ public class Garage : MonoBehaviour
     #region Unlock
     public void Unlock()
 	{
-		bool isUnLock = selectedCarSetting.currentState == Car.GameState.Locked;
-		if (isUnLock)
+		bool isLocked = selectedCarSetting.currentState == Car.GameState.Locked;
+		if (isLocked)
 		{
 			int currcredits = PlayerPrefsObject.credits();
 			if (currcredits >= selectedCarSetting.credits)
@@ -338,8 +338,8 @@ public class Garage : MonoBehaviour
 
     void UnlockByGifts(bool isRewardedVideo)
     {
-        bool isUnLock = selectedCarSetting.currentState == Car.GameState.Locked;
-        if (isUnLock)
+        bool isLocked = selectedCarSetting.currentState == Car.GameState.Locked;
+        if (isLocked)
         {
             selectedCarSetting = GameSettings.UnlockCar(selectedCarSetting.name);
             if (selectedCarSetting.currentState == Car.GameState.Unlock)
@@ -443,7 +443,7 @@ public class Garage : MonoBehaviour
 
         if (carLocked)
         {
-			carCredits.text = string.Format("{0}", selectedCarSetting.credits.ToString("N0", LocalizationHelper.cultureInfo));
+			carCredits.text = selectedCarSetting.credits.ToString("N0", LocalizationHelper.cultureInfo);
 			testCarButton.interactable = true;
 
             carPricePanel.Activate();
@@ -708,16 +708,16 @@ public class Garage : MonoBehaviour
             // Indexes carSettings by item index, so garageItems must be built from carSettings in
             // the same order.
             var state = carSettings[i].currentState;
-            var cu = carSettings[i].credits <= currcredits;
-            var rvg = rewardedVideoGiftCarSetting != null
+            var canUnlock = carSettings[i].credits <= currcredits;
+            var isVideoGift = rewardedVideoGiftCarSetting != null
                 && carSettings[i].name == rewardedVideoGiftCarSetting.name
                 && (carSettings[i].forcedUnlockMode == GameSettings.ForcedUnlockMode.None || !canShare);
-            var sg = shareGiftCarSetting != null
+            var isShareGift = shareGiftCarSetting != null
                 && carSettings[i].name == shareGiftCarSetting.name
                 && carSettings[i].forcedUnlockMode == GameSettings.ForcedUnlockMode.ShareLink
                 && canShare;
 
-            if (sg && !shareCanSet)
+            if (isShareGift && !shareCanSet)
             {
                 shareCanSet = true;
             }
@@ -733,7 +733,7 @@ public class Garage : MonoBehaviour
 
             // Once a share gift is marked, the video-gift mark is hidden on this and every later
             // item.
-            garageItems[i].SetIndicators(state, cu, rvg && !shareCanSet, sg);
+            garageItems[i].SetIndicators(state, canUnlock, isVideoGift && !shareCanSet, isShareGift);
         }
     }
 
