@@ -26,8 +26,6 @@ public static class AppConst {
 	{
 		projectData = new ProjectData();
 		garageScene = new GarageScene();
-
-		projectData = new ProjectData();
 	}
 
 	public static string GetPhotonGameVersionSettings () {

@@ -339,10 +339,8 @@ public class ChallengeRace : Challenge
 		// Scales with distance from car class 3: with price 100, level 0.5 and class 5, levelValue
 		// is 50·2=100, so the price is 200 and the reward 400. For class 3 the price is just the
 		// base price.
-		levelValue = Mathf.RoundToInt(price * opponentLevel) * Mathf.Abs(((int)playerCar.carClass - 3));
+		levelValue = Mathf.RoundToInt(price * opponentLevel) * Mathf.Abs((int)playerCar.carClass - 3);
 		leveledReward = (price + levelValue) * 2;
-
-		levelValue = Mathf.RoundToInt(price * opponentLevel) * Mathf.Abs(((int)playerCar.carClass - 3));
 		leveledPrice = price + levelValue;
 	}
 

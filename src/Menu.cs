@@ -217,8 +217,7 @@ public class Menu : MonoBehaviour {
 
     #region Car
     private void InstantiateCar() {
-        GameSettings.CarGameSetting carGameSetting = null;
-        carGameSetting = GameSettings.GetSelectedCarSetting();
+        GameSettings.CarGameSetting carGameSetting = GameSettings.GetSelectedCarSetting();
 
         // If no car is selected, a random car is shown instead.
         if (carGameSetting == null) {

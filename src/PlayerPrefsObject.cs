@@ -52,7 +52,7 @@ public class PlayerPrefsObject : PlayerPrefsObjectBase<PlayerPrefsObject>
     /// </summary>
     public static bool showRateUs(int frequency = 10, bool? isDone = null)
     {
-        if (isDone == null || isDone == null)
+        if (isDone == null)
         {
             int showRateUsCnt = PlayerPrefsHelper.GetInt(FormatKey("showRateUsCnt"));
 

@@ -28,8 +28,6 @@ public class RaceHUD : MonoBehaviour
     private bool[] defaultStateHideControls;
     private string lapInitial;
 
-    // Methods
-
     void OnEnable()
     {
         // Allocated once and reused on every enable, so hideControls must keep the same length.
