@@ -39,14 +39,7 @@ public static class GameObjectHelper
     public static bool IsCulled(this Bounds bounds, Camera camera)
     {
         Plane[] planes = GeometryUtility.CalculateFrustumPlanes(camera);
-        if (GeometryUtility.TestPlanesAABB(planes, bounds))
-        {
-            return false;
-        }
-        else
-        {
-            return true;
-        }
+        return !GeometryUtility.TestPlanesAABB(planes, bounds);
     }
 
     public static bool IsNotCulled(this Collider collider, Camera camera)
@@ -110,7 +103,7 @@ public static class GameObjectHelper
     {
         var lods = lodGroup.GetLODs();
 
-        var _lods = new System.Collections.Generic.List<LOD>();
+        var keptLods = new System.Collections.Generic.List<LOD>();
 
         for (int i = 0; i < lods.Length; i++)
         {
@@ -119,7 +112,7 @@ public static class GameObjectHelper
             if (index > -1)
             {
                 lods[i].screenRelativeTransitionHeight = screenRelativeTransitionHeights[index];
-                _lods.Add(lods[i]);
+                keptLods.Add(lods[i]);
             }
 
             // Renderers of dropped levels are disabled so they do not stay visible outside the
@@ -130,7 +123,7 @@ public static class GameObjectHelper
             }
         }
 
-        lodGroup.SetLODs(_lods.ToArray());
+        lodGroup.SetLODs(keptLods.ToArray());
     }
 
     public static T AddOrGetComponent<T>(this GameObject go) where T : Component

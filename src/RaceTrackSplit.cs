@@ -17,11 +17,11 @@ public class RaceTrackSplit : MonoBehaviour
     {
         // The hit collider may sit below or above the RaceDriver, so parents are searched first
         // and then children. Colliders with no driver are ignored.
-        RaceDriver driver = other.GetComponentInParent<RaceDriver>() as RaceDriver;
+        RaceDriver driver = other.GetComponentInParent<RaceDriver>();
 
         if (!driver)
         {
-            driver = other.GetComponentInChildren<RaceDriver>() as RaceDriver;
+            driver = other.GetComponentInChildren<RaceDriver>();
         }
         if (driver)
         {
