@@ -14,8 +14,8 @@ public class Gauge : MonoBehaviour
     Vector3 eulerOffset;
     Vector3 eulerAngles;
     float t;
-    float a;
-    Quaternion r;
+    float targetAngle;
+    Quaternion targetRotation;
 
 	void Start()
 	{
@@ -38,11 +38,11 @@ public class Gauge : MonoBehaviour
         // Clamped so revs above maxEngineRPM stay at toAngle; at 3000 of 6000 rpm, t = 0.5 gives
         // 90 degrees, plus the -45 offset.
         t = Mathf.Clamp01(playerCar.engineRPM / playerCar.maxEngineRPM);
-        a = Mathf.Lerp(fromAngle, toAngle, t);
-        eulerAngles.z = a + eulerOffset.z;
-        r = Quaternion.Euler(eulerAngles);
+        targetAngle = Mathf.Lerp(fromAngle, toAngle, t);
+        eulerAngles.z = targetAngle + eulerOffset.z;
+        targetRotation = Quaternion.Euler(eulerAngles);
         // Eases toward the target each frame instead of snapping; higher slerpSpeed follows
         // faster.
-        arrow.rotation = Quaternion.Slerp(arrow.rotation, r, slerpSpeed * Time.deltaTime);
+        arrow.rotation = Quaternion.Slerp(arrow.rotation, targetRotation, slerpSpeed * Time.deltaTime);
     }
 }

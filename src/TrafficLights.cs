@@ -30,8 +30,8 @@ public class TrafficLights : MonoBehaviour
 
         // Squared distances avoid a square root. Lights beyond the far plane or behind the camera
         // are not updated.
-        var distance = (transform.position - Camera.main.transform.position).sqrMagnitude;
-        if (distance > Camera.main.farClipPlane * Camera.main.farClipPlane)
+        var sqrDistance = (transform.position - Camera.main.transform.position).sqrMagnitude;
+        if (sqrDistance > Camera.main.farClipPlane * Camera.main.farClipPlane)
         {
             return;
         }
@@ -47,13 +47,13 @@ public class TrafficLights : MonoBehaviour
 
         if (mode != Mode.Off)
         {
-            // diff is 1 at the camera and 0 at the far plane. The default curve gives 0 below 0.5
+            // closeness is 1 at the camera and 0 at the far plane. The default curve gives 0 below 0.5
             // and 0.5 above 0.8. With min 1 and max 30, delta is 29, so peak brightness ranges
             // from 1 to 15.5.
-            var diff = 1f - ((transform.position - Camera.main.transform.position).magnitude / Camera.main.farClipPlane);
-            diff = brightnessAdjust.Evaluate(diff);
+            var closeness = 1f - ((transform.position - Camera.main.transform.position).magnitude / Camera.main.farClipPlane);
+            closeness = brightnessAdjust.Evaluate(closeness);
             var delta = Mathf.Clamp(Mathf.Abs(maxBrightness - minBrightness), minBrightness, maxBrightness);
-            brightness = minBrightness + (delta * diff);
+            brightness = minBrightness + (delta * closeness);
         }
 
         switch (mode)
